@@ -135,6 +135,23 @@ namespace QualaVan
 
         private void linkLabel_Excel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
+            try
+            {
+                Data.ExcelFilePath = GetFileName("EXCEL");
+                if (string.IsNullOrWhiteSpace(Data.ExcelFilePath)) return;
+                List<string> sheets = GetSheetsInExcel(Data.ExcelFilePath);
+                if (sheets == null || sheets.Count == 0) return;
+                // The sheet is read and its columns matched while this dialog is still open.
+                SelectExcelSheetUI sheetUI = new SelectExcelSheetUI(sheets);
+                sheetUI.ExcelSheetAndHeaderRowSelected += new EventHandler(SelectExcelSheetUI_ExcelSheetAndHeaderRowSelected);
+                sheetUI.ShowDialog();
+                // Only one register is loaded: the link is locked once its data is accepted.
+                if (Data.ExcelDataTable != null) linkLabel_source.Enabled = false;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
         }
 
         private void linkLabel_JSON_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -416,5 +433,136 @@ namespace QualaVan
         }
 
         #endregion
+
+        /// <summary>
+        /// Points both connection strings at the data folders, as QualaVanUI's SetDBPath does,
+        /// and loads the firm. Returns false for an unknown software type or on any error.
+        /// </summary>
+        private bool SetDBPath()
+        {
+            try
+            {
+                ConnectionInfo.MainFolderPath = System.IO.Directory.GetParent(System.IO.Directory.GetCurrentDirectory()).FullName;
+                Properties.Settings.Default["ConnectionStringPharma5"] = "Provider=VFPOLEDB.1;Data Source=" + ConnectionInfo.MainFolderPath;
+                DataTable firms;
+                if (_altavexSoftType == "R")
+                {
+                    ConnectionInfo.FirmDataFolderPath = ConnectionInfo.MainFolderPath + @"\" + _dataFolderName;
+                    Properties.Settings.Default["ConnectionStringData"] = "Provider=VFPOLEDB.1;Data Source=" + ConnectionInfo.FirmDataFolderPath;
+                    firms = new ALTAVEXDataSetRetailTableAdapters.FirmsTableAdapter().GetDataByFirmCode(_dataFolderName);
+                }
+                else if (_altavexSoftType == "S")
+                {
+                    // The four characters from the first digit of the code name the DATA folder.
+                    string year = _dataFolderName.Substring(_dataFolderName.IndexOfAny("1234567890".ToCharArray()), 4);
+                    ConnectionInfo.FirmDataFolderPath = ConnectionInfo.MainFolderPath + @"\DATA" + year + @"\" + _dataFolderName;
+                    Properties.Settings.Default["ConnectionStringData"] = "Provider=VFPOLEDB.1;Data Source=" + ConnectionInfo.FirmDataFolderPath;
+                    firms = new ALTAVEXDataSetStockistTableAdapters.FirmsTableAdapter().GetDataByFirmCode(_dataFolderName);
+                }
+                else
+                    return false;
+
+                // Rows[0] throws when no firm has the code, and the form then closes.
+                DataRow firm = firms.Rows[0];
+                Firm.FirmName = Convert.ToString(firm["firm_name"]).Trim();
+                Firm.FirmGSTIN = Convert.ToString(firm["firm_gstin"]).Trim();
+                Firm.FirmStateCode = Convert.ToString(firm["firm_state_code"]).Trim();
+                Firm.FirmYear = Convert.ToString(firm["firm_year"]).Trim();
+                Firm.SaleSeries = Convert.ToString(firm["sale_series"]);
+                Firm.PurchaseSeries = Convert.ToString(firm["purchase_series"]);
+                Firm.FirmCode = _dataFolderName;
+                Data.UserGSTIN = Firm.FirmGSTIN;
+                Data.UserStateCode = Firm.FirmStateCode;
+                UpdateALTAVEXFirmLabels();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return false;
+            }
+        }
+
+        private string GetFileName(string fileType)
+        {
+            return QualaVanUI.GetFileName(fileType);
+        }
+
+        /// <summary>
+        /// A GSTR-2B file from the portal has data with its GSTIN, return period and documents.
+        /// </summary>
+        private bool CheckGSTR2JSONFormat(dynamic jsonObject)
+        {
+            try { return jsonObject.data != null && jsonObject.data.gstin != null && jsonObject.data.rtnprd != null && jsonObject.data.docdata != null; }
+            catch { return false; }
+        }
+
+        /// <summary>
+        /// Joins the match type filter and the prefix filters of the three boxes with AND; a
+        /// label turns orange while its part is in use.
+        /// </summary>
+        private void FilterDGV()
+        {
+            try
+            {
+                List<string> parts = new List<string>();
+                label_filter.ForeColor = AddFilter(parts, GetDisplayFilterText());
+                label_supplierName.ForeColor = AddFilter(parts, PrefixFilter("supplier_name", altavexTextBox_supplierName.Text));
+                label_supplierGSTIN.ForeColor = AddFilter(parts, PrefixFilter("supplier_gstin", altavexTextBox_supplierGSTIN.Text));
+                label_invoiceNo.ForeColor = AddFilter(parts, PrefixFilter("invoice_no", altavexTextBox_supplierInvNo.Text));
+                (dataGridView1.DataSource as DataTable).DefaultView.RowFilter = string.Join(" AND ", parts);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
+        }
+
+        private static string PrefixFilter(string column, string text)
+        {
+            return string.IsNullOrWhiteSpace(text) ? "" : column + " LIKE '" + text.Replace("'", "''") + "%'";
+        }
+
+        private static System.Drawing.Color AddFilter(List<string> parts, string filter)
+        {
+            if (string.IsNullOrWhiteSpace(filter)) return System.Drawing.Color.Black;
+            parts.Add("(" + filter + ")");
+            return System.Drawing.Color.OrangeRed;
+        }
+
+        /// <summary>
+        /// Sizes and formats the grid's columns, whichever of them the match table has: dates
+        /// as dd-MM-yy, amounts as ###0.00. Runs on the form's thread through BeginInvoke.
+        /// </summary>
+        private void SetDGVColumnsProperties()
+        {
+            this.BeginInvoke(new Action(() =>
+            {
+                try
+                {
+                    tableLayoutPanel12.Visible = true;
+                    foreach (DataGridViewColumn column in dataGridView1.Columns)
+                    {
+                        string name = column.Name.ToLower();
+                        column.FillWeight = name == "match_error" ? 20 : name == "supplier_name" ? 18 : name == "supplier_gstin" ? 12 : 8;
+                        if (column.ValueType == typeof(DateTime))
+                        {
+                            column.DefaultCellStyle.Format = "dd-MM-yy";
+                            column.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                        }
+                        else if (column.ValueType == typeof(decimal))
+                        {
+                            column.DefaultCellStyle.Format = "###0.00";
+                            column.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+                        }
+                    }
+                    dataGridView1.Focus();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.ToString());
+                }
+            }));
+        }
     }
 }

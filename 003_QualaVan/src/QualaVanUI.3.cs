@@ -102,7 +102,7 @@ namespace QualaVan
         /// Returns the chosen path. It returns an empty string for an unknown file type, a
         /// cancelled dialog or an error, so callers must check for empty.
         /// </summary>
-        private string GetFileName(String fileType)
+        internal static string GetFileName(String fileType)
         {
             try
             {

@@ -494,5 +494,43 @@ namespace QualaVan
                 catch (Exception ex) { MessageBox.Show(ex.ToString()); }
             }));
         }
+
+        /// <summary>
+        /// The JSON side of UpdateExcelLabels: invoice and supplier counts and the tax totals of
+        /// Data.JSONDataTable, then the differences. It is called off the UI thread, so the
+        /// control writes are marshalled with BeginInvoke.
+        /// </summary>
+        private void UpdateJSONLabels()
+        {
+            this.BeginInvoke((MethodInvoker)(() =>
+            {
+                try
+                {
+                    label_no_of_inv_json.Text = Convert.ToString(GetInvoiceCount(Data.JSONDataTable));
+                    label_no_of_suppliers_json.Text = Convert.ToString(GetSuppliersCount(Data.JSONDataTable));
+                    label_sgst_json.Text = Convert.ToDecimal(Data.JSONDataTable.Compute("SUM(sgst_amt)", "")).ToString("###0.00");
+                    label_cgst_json.Text = Convert.ToDecimal(Data.JSONDataTable.Compute("SUM(cgst_amt)", "")).ToString("###0.00");
+                    label_igst_json.Text = Convert.ToDecimal(Data.JSONDataTable.Compute("SUM(igst_amt)", "")).ToString("###0.00");
+                    label_cess_json.Text = Convert.ToDecimal(Data.JSONDataTable.Compute("SUM(cess_amt)", "")).ToString("###0.00");
+                }
+                catch (Exception ex) { MessageBox.Show(ex.ToString()); }
+                UpdateGSTDifferenceAmt();
+            }));
+        }
+
+        /// <summary>
+        /// A GSTR-2 file from the portal names its GSTIN, its period (fp) and its B2B invoices.
+        /// </summary>
+        private bool CheckGSTR2JSONFormat(dynamic jsonObject)
+        {
+            try { return jsonObject.gstin != null && jsonObject.fp != null && jsonObject.b2b != null; }
+            catch { return false; }
+        }
+
+        /// <summary>DoubleBuffered is protected on DataGridView, so it is set through reflection.</summary>
+        private void DGVDoubleBuffered(DataGridView dataGridView, bool setting)
+        {
+            typeof(DataGridView).GetProperty("DoubleBuffered", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(dataGridView, setting, null);
+        }
     }
 }

@@ -1,0 +1,72 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace QualaVan
+{
+    /// <summary>
+    /// Builds the plain table layouts of the two matching forms' InitializeComponent.
+    /// </summary>
+    internal static class FormLayout
+    {
+        /// <summary>
+        /// A docked table whose column and row sizes are percentages (a negative value is an
+        /// absolute size), filled row by row with the given controls; a null leaves a cell empty.
+        /// </summary>
+        public static TableLayoutPanel Table(string name, float[] columns, float[] rows, params Control[] cells)
+        {
+            TableLayoutPanel table = new TableLayoutPanel { Name = name, Dock = DockStyle.Fill, Margin = new Padding(0), ColumnCount = columns.Length, RowCount = rows.Length };
+            table.SuspendLayout();
+            foreach (float column in columns)
+                table.ColumnStyles.Add(column < 0 ? new ColumnStyle(SizeType.Absolute, -column) : new ColumnStyle(SizeType.Percent, column));
+            foreach (float row in rows)
+                table.RowStyles.Add(row < 0 ? new RowStyle(SizeType.Absolute, -row) : new RowStyle(SizeType.Percent, row));
+            for (int i = 0; i < cells.Length; i++)
+                if (cells[i] != null)
+                    table.Controls.Add(cells[i], i % columns.Length, i / columns.Length);
+            table.ResumeLayout(false);
+            return table;
+        }
+
+        public static Label Text(string name, string text)
+        {
+            return new Label { Name = name, Text = text, AutoSize = false, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, Font = new Font("Segoe UI", 9F) };
+        }
+
+        public static LinkLabel Link(string name, string text, LinkLabelLinkClickedEventHandler clicked)
+        {
+            LinkLabel link = new LinkLabel { Name = name, Text = text, AutoSize = false, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, Font = new Font("Segoe UI Semibold", 10F) };
+            link.LinkClicked += clicked;
+            return link;
+        }
+
+        public static void Box(Control box, string name)
+        {
+            box.Name = name;
+            box.Dock = DockStyle.Fill;
+            box.Font = new Font("Segoe UI", 10F);
+        }
+
+        public static DataGridView Grid(string name)
+        {
+            return new DataGridView
+            {
+                Name = name,
+                Dock = DockStyle.Fill,
+                ReadOnly = true,
+                AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false,
+                RowHeadersVisible = false,
+                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
+                SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                BackgroundColor = Color.White
+            };
+        }
+
+        public static StatusStrip Status(string name, params ToolStripStatusLabel[] labels)
+        {
+            StatusStrip strip = new StatusStrip { Name = name };
+            strip.Items.AddRange(labels);
+            return strip;
+        }
+    }
+}
