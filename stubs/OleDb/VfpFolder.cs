@@ -45,8 +45,8 @@ namespace System.Data.OleDb
             SqliteCommand command = new SqliteCommand(sql, _connection);
             foreach (object value in values)
             {
-                // The provider's dates have no time part, and the tables keep them as yyyy-MM-dd.
-                object bound = value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd") : value;
+                // The tables keep dates as yyyy-MM-dd, with HH:mm:ss where a time is set.
+                object bound = value is DateTime ? ((DateTime)value).ToString(((DateTime)value).TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss") : value;
                 command.Parameters.Add(new SqliteParameter { Value = bound });
             }
             return command;
