@@ -38,6 +38,12 @@ namespace QualaVan
     public class ALTAVEXComboBox : ComboBox
     {
         public int DefaultSelectedIndex { get; set; }
+
+        /// <summary>No item, as an unmatched optional column, has an empty text, as on .NET (Mono's ListControl throws for it).</summary>
+        public new string GetItemText(object item)
+        {
+            return item == null ? "" : base.GetItemText(item);
+        }
     }
 
     public class ALTAVEXTextBox : TextBox
