@@ -12,7 +12,7 @@ namespace Tests
     /// <summary>Shared helpers: private members, dialogs answered, folders and data files.</summary>
     internal static class Helpers
     {
-        public static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Helpers).Assembly.Location), "../../../.."));
+        public static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Helpers).Assembly.CodeBase).LocalPath), "../../../.."));
 
         public static object Call(object target, string method, params object[] args)
         {
@@ -175,6 +175,24 @@ namespace Tests
                 process.Kill();
                 return null;
             }
+        }
+
+        /// <summary>The cells of a BIFF worksheet stream (.xls): text and number records by row and column.</summary>
+        public static Dictionary<Tuple<int, int>, object> ReadXls(string path)
+        {
+            Dictionary<Tuple<int, int>, object> cells = new Dictionary<Tuple<int, int>, object>();
+            using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+                while (reader.BaseStream.Position < reader.BaseStream.Length)
+                {
+                    int id = reader.ReadUInt16();
+                    byte[] data = reader.ReadBytes(reader.ReadUInt16());
+                    Tuple<int, int> cell = data.Length > 7 ? Tuple.Create((int)BitConverter.ToUInt16(data, 0), (int)BitConverter.ToUInt16(data, 2)) : null;
+                    if (id == 0x0004)
+                        cells[cell] = System.Text.Encoding.GetEncoding(1252).GetString(data, 8, data[7]);
+                    else if (id == 0x0003)
+                        cells[cell] = BitConverter.ToDouble(data, 7);
+                }
+            return cells;
         }
     }
 }

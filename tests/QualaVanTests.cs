@@ -118,5 +118,30 @@ namespace Tests
             Call(form, "linkLabel_help_LinkClicked", null, null);
             Assert.Equal("HelpUI", Dialogs.Single());
         }
+
+        [Fact]
+        public void SaveToExcelWritesTheSupplierWiseComparisonOrTheMatchTableToAnXlsFile()
+        {
+            string folder = TempFolder();
+            QualaVanUI form = Matched(folder);
+            ExportReportType = 0;
+            FileToPick = System.IO.Path.Combine(folder, "suppliers.xls");
+            Call(form, "altavexButton_SaveToExcel_Click", null, EventArgs.Empty);
+            var cells = ReadXls(System.IO.Path.Combine(folder, "suppliers.xls"));
+            Assert.Equal("diff_taxable", cells[Tuple.Create(0, 12)]);
+            int sharma = Enumerable.Range(1, 4).Single(r => (string)cells[Tuple.Create(r, 0)] == Samples.Sharma);
+            Assert.Equal("Sharma Traders", cells[Tuple.Create(sharma, 1)]);
+            Assert.Equal(new object[] { 4710.0, 4600.0, 110.0 }, new[] { 2, 7, 12 }.Select(c => cells[Tuple.Create(sharma, c)]));
+
+            Open(form);
+            ExportReportType = 1;
+            FileToPick = System.IO.Path.Combine(folder, "matches.xls");
+            Call(form, "altavexButton_SaveToExcel_Click", null, EventArgs.Empty);
+            cells = ReadXls(System.IO.Path.Combine(folder, "matches.xls"));
+            Assert.Equal(new object[] { "match_error", "supplier_name", "supplier_gstin", "invoice_no" }, Enumerable.Range(0, 4).Select(c => cells[Tuple.Create(0, c)]));
+            Assert.Equal(9, Enumerable.Range(1, 20).Count(r => cells.ContainsKey(Tuple.Create(r, 3))));
+            Assert.Contains("TAXABLE AMT DIFF:      10.00", cells.Values);
+            Assert.Equal(new[] { "SelectExportReportTypeUI", "DialogForm" }, Dialogs);
+        }
     }
 }

@@ -46,9 +46,14 @@ namespace QualaVan
             box.Font = new Font("Segoe UI", 10F);
         }
 
+        /// <summary>
+        /// The forms look their grid columns up by the lower-case names, which .NET matches
+        /// without regard to case. Mono matches them exactly, so each column gets its name in
+        /// lower case (DB mode upper-cases the table's names); its header keeps the table's.
+        /// </summary>
         public static DataGridView Grid(string name)
         {
-            return new DataGridView
+            DataGridView grid = new DataGridView
             {
                 Name = name,
                 Dock = DockStyle.Fill,
@@ -60,6 +65,12 @@ namespace QualaVan
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect,
                 BackgroundColor = Color.White
             };
+            grid.ColumnAdded += (sender, e) =>
+            {
+                e.Column.HeaderText = e.Column.HeaderText;
+                e.Column.Name = e.Column.Name.ToLowerInvariant();
+            };
+            return grid;
         }
 
         public static StatusStrip Status(string name, params ToolStripStatusLabel[] labels)
