@@ -22,7 +22,7 @@ namespace Tests
         }
 
         /// <summary>The folder tree; the working directory is a folder inside the main folder.</summary>
-        static string Tree()
+        internal static string Tree()
         {
             string main = TempFolder();
             Tables(main, Schema,
