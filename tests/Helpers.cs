@@ -151,14 +151,14 @@ namespace Tests
             return folder;
         }
 
-        /// <summary>A tables.db in folder built from a part's schema.sql, then the given statements.</summary>
+        /// <summary>A tables.db in folder built from a part's schema.sql (unless null), then the given statements.</summary>
         public static void Tables(string folder, string schema, params string[] statements)
         {
             Directory.CreateDirectory(folder);
             using (SqliteConnection connection = new SqliteConnection("Data Source=" + Path.Combine(folder, "tables.db") + ";Version=3"))
             {
                 connection.Open();
-                foreach (string sql in new[] { File.ReadAllText(Path.Combine(Root, schema)) }.Concat(statements))
+                foreach (string sql in (schema == null ? new string[0] : new[] { File.ReadAllText(Path.Combine(Root, schema)) }).Concat(statements))
                     using (SqliteCommand command = new SqliteCommand(sql, connection))
                         command.ExecuteNonQuery();
             }
@@ -175,6 +175,34 @@ namespace Tests
                 process.Kill();
                 return null;
             }
+        }
+
+        /// <summary>Starts a stand-in of stubs/ (a Python script) and waits until it listens on port.</summary>
+        public static Process StandIn(string script, int port, params string[] arguments)
+        {
+            Process process = Process.Start(new ProcessStartInfo("python3", Path.Combine(Root, "stubs", script) + " " + string.Join(" ", arguments)) { UseShellExecute = false });
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    using (new System.Net.Sockets.TcpClient("127.0.0.1", port)) return process;
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+            process.Kill();
+            throw new TimeoutException(script + " does not listen on " + port);
+        }
+
+        public static int FreePort()
+        {
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         /// <summary>The cells of a BIFF worksheet stream (.xls): text and number records by row and column.</summary>
