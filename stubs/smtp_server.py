@@ -42,6 +42,12 @@ class Session(socketserver.StreamRequestHandler):
         return self.rfile.readline().decode("utf-8", "replace").rstrip("\r\n")
 
     def handle(self):
+        try:
+            self.converse()
+        except OSError:
+            pass  # the client hung up
+
+    def converse(self):
         secure = False
         self.reply("220 localhost ESMTP stand-in")
         while True:

@@ -34,7 +34,7 @@ namespace QualaVan
 
         public static LinkLabel Link(string name, string text, LinkLabelLinkClickedEventHandler clicked)
         {
-            LinkLabel link = new LinkLabel { Name = name, Text = text, AutoSize = false, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, Font = new Font("Segoe UI Semibold", 10F) };
+            LinkLabel link = new LinkLabel { Name = name, Text = text, AutoSize = true, Anchor = AnchorStyles.Left, Font = new Font("Segoe UI Semibold", 10F) };
             link.LinkClicked += clicked;
             return link;
         }
