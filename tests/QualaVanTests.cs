@@ -112,6 +112,16 @@ namespace Tests
         }
 
         [Fact]
+        public void AFileThatIsNoWorkbookAsksToSaveItAgain()
+        {
+            string file = System.IO.Path.Combine(TempFolder(), "register.xlsx");
+            System.IO.File.WriteAllText(file, "not a workbook");
+            QualaVanUI form = Open(new QualaVanUI());
+            Assert.Null(Call(form, "GetSheetsInExcel", file));
+            Assert.Equal("Please open and SAVE the excel file once and then try again.", Messages.Single());
+        }
+
+        [Fact]
         public void HelpOpensTheHelpWindow()
         {
             QualaVanUI form = Open(new QualaVanUI());

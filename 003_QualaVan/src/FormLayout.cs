@@ -27,6 +27,17 @@ namespace QualaVan
             return table;
         }
 
+        /// <summary>A fixed dialog of the given caption and client size, centred on the screen.</summary>
+        public static void Dialog(Form form, string caption, Size size)
+        {
+            form.Text = caption;
+            form.ClientSize = size;
+            form.FormBorderStyle = FormBorderStyle.FixedDialog;
+            form.StartPosition = FormStartPosition.CenterScreen;
+            form.MaximizeBox = false;
+            form.MinimizeBox = false;
+        }
+
         public static Label Text(string name, string text)
         {
             return new Label { Name = name, Text = text, AutoSize = false, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, Font = new Font("Segoe UI", 9F) };

@@ -16,12 +16,7 @@ namespace QualaVan
 
         public GetGSTINUI()
         {
-            Text = "GSTIN";
-            ClientSize = new Size(410, 52);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            MaximizeBox = false;
-            MinimizeBox = false;
+            FormLayout.Dialog(this, "GSTIN", new Size(410, 52));
             Controls.AddRange(new Control[] { label1, altavexTextBox_gstin, altavexButton_ok });
             AcceptButton = altavexButton_ok;
             altavexButton_ok.Click += altavexButton_ok_Click;

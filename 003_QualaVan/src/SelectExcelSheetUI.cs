@@ -21,12 +21,7 @@ namespace QualaVan
 
         public SelectExcelSheetUI(List<string> sheetNames)
         {
-            Text = "Select Excel Sheet";
-            ClientSize = new Size(345, 85);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            MaximizeBox = false;
-            MinimizeBox = false;
+            FormLayout.Dialog(this, "Select Excel Sheet", new Size(345, 85));
             Controls.AddRange(new Control[] { label1, altavexComboBox_sheet, label2, numericUpDown_headerRow, altavexButton_ok });
             altavexComboBox_sheet.Items.AddRange(sheetNames.ToArray());
             altavexComboBox_sheet.SelectedIndex = 0;

@@ -11,12 +11,7 @@ namespace QualaVan
 
         public SelectExportReportTypeUI()
         {
-            Text = "Save to Excel";
-            ClientSize = new Size(434, 56);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            MaximizeBox = false;
-            MinimizeBox = false;
+            FormLayout.Dialog(this, "Save to Excel", new Size(434, 56));
             Controls.AddRange(new Control[] { altavexButton_supplierWise, altavexButton_matchTable });
             altavexButton_supplierWise.Click += (sender, e) => { Data.ExportReportType = 0; Close(); };
             altavexButton_matchTable.Click += (sender, e) => { Data.ExportReportType = 1; Close(); };

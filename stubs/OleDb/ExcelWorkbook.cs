@@ -13,12 +13,18 @@ namespace System.Data.OleDb
     {
         readonly ExcelPackage _package;
 
+        // A file that is no workbook fails as it does with ACE, whose error code is 0x80004005.
         public ExcelWorkbook(string path)
         {
-            _package = new ExcelPackage(new FileInfo(path));
-            // EPPlus reads lazily: touching the sheets makes a file that is no workbook throw here.
-            if (_package.Workbook.Worksheets.Count == 0)
-                throw new OleDbException("External table is not in the expected format. (0x80004005)");
+            try
+            {
+                _package = new ExcelPackage(new FileInfo(path));
+                if (_package.Workbook.Worksheets.Count > 0) return;
+            }
+            catch (Exception ex) when (!(ex is FileNotFoundException))
+            {
+            }
+            throw new OleDbException("External table is not in the expected format. (0x80004005)");
         }
 
         public IEnumerable<string> SheetNames()
