@@ -83,9 +83,10 @@ namespace Tests
             string folder = TempFolder();
             PKSGSTR2BReconciliationUI form = Reconciled(folder);
             Directory.SetCurrentDirectory(Path.Combine(Root, "003_QualaVan/bin/Debug/net48"));
-            FileToPick = Path.Combine(folder, "recon.xlsx");
+            string recon = Path.Combine(folder, "recon.xlsx");
+            FileToPick = recon;
             Call(form, "altavexButton_SaveToExcel_Click", null, EventArgs.Empty);
-            using (ExcelPackage saved = new ExcelPackage(new FileInfo(FileToPick ?? Path.Combine(folder, "recon.xlsx"))))
+            using (ExcelPackage saved = new ExcelPackage(new FileInfo(recon)))
             {
                 ExcelWorksheet summary = saved.Workbook.Worksheets["Partywise Summary"];
                 Assert.Equal("Supplier GSTIN", summary.Cells["A4"].Value);

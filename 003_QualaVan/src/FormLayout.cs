@@ -50,11 +50,28 @@ namespace QualaVan
             return link;
         }
 
-        public static void Box(Control box, string name)
+        /// <summary>A filter text box that calls changed whenever its text changes.</summary>
+        public static ALTAVEXTextBox FilterBox(string name, System.EventHandler changed)
         {
-            box.Name = name;
-            box.Dock = DockStyle.Fill;
-            box.Font = new Font("Segoe UI", 10F);
+            ALTAVEXTextBox box = new ALTAVEXTextBox { Name = name, Dock = DockStyle.Fill, Font = new Font("Segoe UI", 10F) };
+            box.TextChanged += changed;
+            return box;
+        }
+
+        /// <summary>The filter combo with its items, calling changed when the selection changes.</summary>
+        public static ALTAVEXComboBox FilterCombo(string name, object[] items, System.EventHandler changed)
+        {
+            ALTAVEXComboBox combo = new ALTAVEXComboBox { Name = name, Dock = DockStyle.Fill, Font = new Font("Segoe UI", 10F), DropDownStyle = ComboBoxStyle.DropDownList };
+            combo.Items.AddRange(items);
+            combo.SelectedIndexChanged += changed;
+            return combo;
+        }
+
+        public static ALTAVEXButton SaveButton(string name, System.EventHandler clicked)
+        {
+            ALTAVEXButton button = new ALTAVEXButton { Name = name, Text = "Save to Excel", Dock = DockStyle.Fill, BackColor = Color.SlateGray, ForeColor = Color.White, FlatStyle = FlatStyle.Flat };
+            button.Click += clicked;
+            return button;
         }
 
         /// <summary>

@@ -215,30 +215,20 @@ namespace QualaVan
 
             // Filters: the match type and the supplier name, GSTIN and invoice no. prefixes.
             this.label_filter = FormLayout.Text("label_filter", "Filter");
-            this.altavexComboBox_filter = new ALTAVEXComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-            FormLayout.Box(this.altavexComboBox_filter, "altavexComboBox_filter");
-            this.altavexComboBox_filter.Items.AddRange(new object[] { "ALL", "MATCH", "PARTIAL MATCH", "MIS MATCH" });
-            this.altavexComboBox_filter.SelectedIndexChanged += new System.EventHandler(this.altavexComboBox_filter_SelectedIndexChanged);
+            this.altavexComboBox_filter = FormLayout.FilterCombo("altavexComboBox_filter", new object[] { "ALL", "MATCH", "PARTIAL MATCH", "MIS MATCH" }, this.altavexComboBox_filter_SelectedIndexChanged);
             this.label_supplierName = FormLayout.Text("label_supplierName", "Supplier Name");
-            this.altavexTextBox_supplierName = new ALTAVEXTextBox();
-            FormLayout.Box(this.altavexTextBox_supplierName, "altavexTextBox_supplierName");
-            this.altavexTextBox_supplierName.TextChanged += new System.EventHandler(this.altavexTextBox_filter_TextChanged);
+            this.altavexTextBox_supplierName = FormLayout.FilterBox("altavexTextBox_supplierName", this.altavexTextBox_filter_TextChanged);
             this.label_supplierGSTIN = FormLayout.Text("label_supplierGSTIN", "Supplier GSTIN");
-            this.altavexTextBox_supplierGSTIN = new ALTAVEXTextBox();
-            FormLayout.Box(this.altavexTextBox_supplierGSTIN, "altavexTextBox_supplierGSTIN");
-            this.altavexTextBox_supplierGSTIN.TextChanged += new System.EventHandler(this.altavexTextBox_filter_TextChanged);
+            this.altavexTextBox_supplierGSTIN = FormLayout.FilterBox("altavexTextBox_supplierGSTIN", this.altavexTextBox_filter_TextChanged);
             this.label_invoiceNo = FormLayout.Text("label_invoiceNo", "Invoice No.");
-            this.altavexTextBox_supplierInvNo = new ALTAVEXTextBox();
-            FormLayout.Box(this.altavexTextBox_supplierInvNo, "altavexTextBox_supplierInvNo");
-            this.altavexTextBox_supplierInvNo.TextChanged += new System.EventHandler(this.altavexTextBox_filter_TextChanged);
+            this.altavexTextBox_supplierInvNo = FormLayout.FilterBox("altavexTextBox_supplierInvNo", this.altavexTextBox_filter_TextChanged);
             this.tableLayoutPanel2 = FormLayout.Table("tableLayoutPanel2", new[] { 25F, 25F, 25F, 25F }, new[] { 40F, 60F },
                 this.label_filter, this.label_supplierName, this.label_supplierGSTIN, this.label_invoiceNo,
                 this.altavexComboBox_filter, this.altavexTextBox_supplierName, this.altavexTextBox_supplierGSTIN, this.altavexTextBox_supplierInvNo);
 
             this.dataGridView1 = FormLayout.Grid("dataGridView1");
 
-            this.altavexButton_saveToExcel = new ALTAVEXButton { Name = "altavexButton_saveToExcel", Text = "Save to Excel", Dock = DockStyle.Fill, BackColor = Color.SlateGray, ForeColor = Color.White, FlatStyle = FlatStyle.Flat };
-            this.altavexButton_saveToExcel.Click += new System.EventHandler(this.altavexButton_SaveToExcel_Click);
+            this.altavexButton_saveToExcel = FormLayout.SaveButton("altavexButton_saveToExcel", this.altavexButton_SaveToExcel_Click);
             this.tableLayoutPanel13 = FormLayout.Table("tableLayoutPanel13", new[] { 100F }, new[] { 100F });
             this.tableLayoutPanel14 = FormLayout.Table("tableLayoutPanel14", new[] { 100F }, new[] { 15F, 70F, 15F }, null, this.altavexButton_saveToExcel);
             this.tableLayoutPanel12 = FormLayout.Table("tableLayoutPanel12", new[] { 85F, 15F }, new[] { 100F }, this.tableLayoutPanel13, this.tableLayoutPanel14);

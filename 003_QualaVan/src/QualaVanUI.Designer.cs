@@ -28,22 +28,13 @@ namespace QualaVan
 
             // Filters: the match_error class and the supplier name, GSTIN and invoice no. prefixes.
             this.label_filter = FormLayout.Text("label_filter", "Filter");
-            this.altavexComboBox_filter = new ALTAVEXComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-            FormLayout.Box(this.altavexComboBox_filter, "altavexComboBox_filter");
-            this.altavexComboBox_filter.Items.AddRange(new object[] { "ALL", "ALL MATCHES", "ALL MISMATCHES", "PARTIAL MATCHES", "NO MATCH", "CESS AMT DIFFERENCES", "GST RATE MISMATCHES", "GST RATE MISSING IN INV", "INVOICE DATE MISMATCHES", "INVOICE NO. MISMATCHES", "INVOICE VALUE DIFFERENCES", "INVALID SUPPLIER GSTIN", "INVOICE MISSING IN RETURN", "INVOICE MISSING IN PURCHASE", "PLACE OF SUPPLY MISMATCHES", "SUPPLIER RETURN MISSING", "TAXABLE AMT DIFFERENCES", "SAVED BUT NOT SUBMITTED" });
-            this.altavexComboBox_filter.SelectedIndexChanged += new System.EventHandler(this.altavexComboBox_filter_SelectedIndexChanged);
+            this.altavexComboBox_filter = FormLayout.FilterCombo("altavexComboBox_filter", new object[] { "ALL", "ALL MATCHES", "ALL MISMATCHES", "PARTIAL MATCHES", "NO MATCH", "CESS AMT DIFFERENCES", "GST RATE MISMATCHES", "GST RATE MISSING IN INV", "INVOICE DATE MISMATCHES", "INVOICE NO. MISMATCHES", "INVOICE VALUE DIFFERENCES", "INVALID SUPPLIER GSTIN", "INVOICE MISSING IN RETURN", "INVOICE MISSING IN PURCHASE", "PLACE OF SUPPLY MISMATCHES", "SUPPLIER RETURN MISSING", "TAXABLE AMT DIFFERENCES", "SAVED BUT NOT SUBMITTED" }, this.altavexComboBox_filter_SelectedIndexChanged);
             this.label_supplierName = FormLayout.Text("label_supplierName", "Supplier Name");
-            this.altavexTextBox_supplierName = new ALTAVEXTextBox();
-            FormLayout.Box(this.altavexTextBox_supplierName, "altavexTextBox_supplierName");
-            this.altavexTextBox_supplierName.TextChanged += new System.EventHandler(this.altavexTextBox_filter_TextChanged);
+            this.altavexTextBox_supplierName = FormLayout.FilterBox("altavexTextBox_supplierName", this.altavexTextBox_filter_TextChanged);
             this.label_supplierGSTIN = FormLayout.Text("label_supplierGSTIN", "Supplier GSTIN");
-            this.altavexTextBox_supplierGSTIN = new ALTAVEXTextBox();
-            FormLayout.Box(this.altavexTextBox_supplierGSTIN, "altavexTextBox_supplierGSTIN");
-            this.altavexTextBox_supplierGSTIN.TextChanged += new System.EventHandler(this.altavexTextBox_filter_TextChanged);
+            this.altavexTextBox_supplierGSTIN = FormLayout.FilterBox("altavexTextBox_supplierGSTIN", this.altavexTextBox_filter_TextChanged);
             this.label_invoiceNo = FormLayout.Text("label_invoiceNo", "Invoice No.");
-            this.altavexTextBox_supplierInvNo = new ALTAVEXTextBox();
-            FormLayout.Box(this.altavexTextBox_supplierInvNo, "altavexTextBox_supplierInvNo");
-            this.altavexTextBox_supplierInvNo.TextChanged += new System.EventHandler(this.altavexTextBox_filter_TextChanged);
+            this.altavexTextBox_supplierInvNo = FormLayout.FilterBox("altavexTextBox_supplierInvNo", this.altavexTextBox_filter_TextChanged);
             this.tableLayoutPanel6 = FormLayout.Table("tableLayoutPanel6", new[] { 100F }, new[] { 40F, 60F }, this.label_filter, this.altavexComboBox_filter);
             this.tableLayoutPanel7 = FormLayout.Table("tableLayoutPanel7", new[] { 100F }, new[] { 40F, 60F }, this.label_supplierName, this.altavexTextBox_supplierName);
             this.tableLayoutPanel8 = FormLayout.Table("tableLayoutPanel8", new[] { 100F }, new[] { 40F, 60F }, this.label_supplierGSTIN, this.altavexTextBox_supplierGSTIN);
@@ -98,8 +89,7 @@ namespace QualaVan
             this.label_no_match_inv = FormLayout.Text("label_no_match_inv", "0");
             this.tableLayoutPanel11 = FormLayout.Table("tableLayoutPanel11", new[] { 60F, 40F }, new[] { 33F, 33F, 34F },
                 this.label6, this.label_full_match_inv, this.label7, this.label_partial_match_inv, this.label8, this.label_no_match_inv);
-            this.altavexButton_saveToExcel = new ALTAVEXButton { Name = "altavexButton_saveToExcel", Text = "Save to Excel", Dock = DockStyle.Fill, BackColor = Color.SlateGray, ForeColor = Color.White, FlatStyle = FlatStyle.Flat };
-            this.altavexButton_saveToExcel.Click += new System.EventHandler(this.altavexButton_SaveToExcel_Click);
+            this.altavexButton_saveToExcel = FormLayout.SaveButton("altavexButton_saveToExcel", this.altavexButton_SaveToExcel_Click);
             this.tableLayoutPanel14 = FormLayout.Table("tableLayoutPanel14", new[] { 100F }, new[] { 30F, 40F, 30F }, null, this.altavexButton_saveToExcel);
             this.tableLayoutPanel12 = FormLayout.Table("tableLayoutPanel12", new[] { 45F, 25F, 20F, 10F }, new[] { 100F }, this.tableLayoutPanel13, this.tableLayoutPanel10, this.tableLayoutPanel11, this.tableLayoutPanel14);
             this.tableLayoutPanel12.Visible = false;
