@@ -66,8 +66,14 @@ namespace Tests
 
             filter.SelectedItem = "INVOICE NO. MISMATCHES";
             Assert.Equal(1, view.Count);
+            filter.SelectedItem = "PARTIAL MATCHES";
+            Assert.Equal(3, view.Count);
+            Assert.DoesNotContain(view.Cast<DataRowView>(), r => ((string)r["match_error"]).StartsWith("INVOICE MISSING"));
             filter.SelectedItem = "NO MATCH";
             Assert.Equal(4, view.Count);
+            Get<TextBox>(form, "altavexTextBox_supplierGSTIN").Text = Samples.Sharma;
+            Assert.Equal(new[] { "S-105", "S-200" }, view.Cast<DataRowView>().Select(r => (string)r["invoice_no"]).OrderBy(n => n));
+            Get<TextBox>(form, "altavexTextBox_supplierGSTIN").Text = "";
             filter.SelectedItem = "ALL";
             Get<TextBox>(form, "altavexTextBox_supplierName").Text = "Sharma";
             Assert.Equal(5, view.Count);

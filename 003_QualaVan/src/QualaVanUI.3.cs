@@ -309,12 +309,10 @@ namespace QualaVan
                     return "match_error <> ''";
 
                 case "PARTIAL MATCHES":
-                    return "match_error<>'' AND match_error <> 'SUPPLIER RETURN MISSING' AND match_error <> 'INVOICE MISSING' AND match_error <> 'INVALID SUPPLIER GSTIN'";
+                    return "match_error<>'' AND match_error <> 'SUPPLIER RETURN MISSING' AND match_error NOT LIKE 'INVOICE MISSING%' AND match_error <> 'INVALID SUPPLIER GSTIN'";
 
                 case "NO MATCH":
-                    // The OR terms carry no brackets. FilterDGV puts " AND ..." after them, so AND
-                    // binds only to the last term.
-                    return "match_error LIKE 'SUPPLIER RETURN MISSING%' OR match_error LIKE 'INVOICE MISSING%' OR match_error LIKE 'INVALID SUPPLIER GSTIN%' ";
+                    return "(match_error LIKE 'SUPPLIER RETURN MISSING%' OR match_error LIKE 'INVOICE MISSING%' OR match_error LIKE 'INVALID SUPPLIER GSTIN%' )";
 
                 case "CESS AMT DIFFERENCES":
                     return "match_error LIKE 'CESS AMT%'";
