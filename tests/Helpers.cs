@@ -137,6 +137,15 @@ namespace Tests
             }
         }
 
+        /// <summary>Add JSON as the user does: the file picked, then the match queued on the form's thread run.</summary>
+        public static void AddJson(Form form, string path)
+        {
+            FileToPick = path;
+            Call(form, "linkLabel_JSON_LinkClicked", null, null);
+            System.Threading.Thread.Sleep(500);
+            Pump();
+        }
+
         /// <summary>Runs the work that the forms queued with BeginInvoke.</summary>
         public static void Pump()
         {

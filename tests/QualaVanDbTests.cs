@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using QualaVan;
 using Xunit;
@@ -60,10 +59,7 @@ namespace Tests
             Assert.Equal(Samples.UserGSTIN, Get<Label>(form, "label_gstin").Text);
             Assert.Equal("ALTAVEX", Get<Label>(form, "label_count_excel").Text);
 
-            FileToPick = Samples.Gstr2Json(folder);
-            Call(form, "linkLabel_JSON_LinkClicked", null, null);
-            Thread.Sleep(500);
-            Pump();
+            AddJson(form, Samples.Gstr2Json(folder));
             DataTable grid = (DataTable)Get<DataGridView>(form, "dataGridView1").DataSource;
             Assert.Equal("MATCH_ERROR", grid.Columns[0].ColumnName);
             var errors = grid.Rows.Cast<DataRow>().ToLookup(r => (string)r["INVOICE_NO"], r => (string)r["MATCH_ERROR"]);

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using QualaVan;
 using Xunit;
@@ -17,10 +16,7 @@ namespace Tests
             QualaVanUI form = Open(new QualaVanUI(), show: true);
             FileToPick = Samples.PurchaseRegister(folder);
             Call(form, "linkLabel_Excel_LinkClicked", null, null);
-            FileToPick = Samples.Gstr2Json(folder);
-            Call(form, "linkLabel_JSON_LinkClicked", null, null);
-            Thread.Sleep(300);
-            Pump();
+            AddJson(form, Samples.Gstr2Json(folder));
             return form;
         }
 

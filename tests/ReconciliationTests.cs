@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using OfficeOpenXml;
 using QualaVan;
@@ -19,9 +18,7 @@ namespace Tests
             PKSGSTR2BReconciliationUI form = Open(new PKSGSTR2BReconciliationUI(), show: true);
             FileToPick = Samples.PurchaseRegister(folder);
             Call(form, "linkLabel_Excel_LinkClicked", null, null);
-            FileToPick = Samples.Gstr2BJson(folder);
-            Call(form, "linkLabel_JSON_LinkClicked", null, null);
-            Pump();
+            AddJson(form, Samples.Gstr2BJson(folder));
             return form;
         }
 
@@ -103,10 +100,7 @@ namespace Tests
             string folder = QualaVanDbTests.Tree();
             PKSGSTR2BReconciliationUI form = Open(new PKSGSTR2BReconciliationUI("R", "R1"), show: true);
             Assert.Equal("Retail Firm", Get<Label>(form, "label_source_path").Text);
-            FileToPick = Samples.Gstr2BJson(folder);
-            Call(form, "linkLabel_JSON_LinkClicked", null, null);
-            Thread.Sleep(500);
-            Pump();
+            AddJson(form, Samples.Gstr2BJson(folder));
             DataTable grid = (DataTable)Get<DataGridView>(form, "dataGridView1").DataSource;
             Assert.Equal(new[] { "MATCH_TYPE", "SUPPLIER_NAME", "SUPPLIER_GSTIN", "INVOICE_NO", "INVOICE_DATE", "INVOICE_VALUE", "MATCH_ERROR" }, grid.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             var results = grid.Rows.Cast<DataRow>().ToLookup(r => (string)r["INVOICE_NO"], r => r["MATCH_TYPE"] + "|" + r["MATCH_ERROR"]);
