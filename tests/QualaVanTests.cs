@@ -44,6 +44,8 @@ namespace Tests
             Assert.Equal("SUPPLIER RETURN MISSING", errors["R-7"]);
             Assert.Equal("INVALID SUPPLIER GSTIN", errors["X-1"]);
             Assert.Equal("INVOICE MISSING IN PURCHASE", errors["S-200"]);
+            // S-101's GSTIN cell starts with a space; its supplier is still in the user's state.
+            Assert.Equal(new object[] { 0m, 90m, 90m }, new[] { "igst_amt", "cgst_amt", "sgst_amt" }.Select(c => Data.ExcelDataTable.Select("invoice_no='S-101'").Single()[c]));
 
             Assert.Equal(new[] { "2", "3", "4" }, new[] { "label_full_match_inv", "label_partial_match_inv", "label_no_match_inv" }.Select(l => Label(form, l)));
             Assert.Equal(new[] { "8", "4", "6", "2" }, new[] { "label_no_of_inv_excel", "label_no_of_suppliers_excel", "label_no_of_inv_json", "label_no_of_suppliers_json" }.Select(l => Label(form, l)));
@@ -99,13 +101,17 @@ namespace Tests
         }
 
         [Fact]
-        public void Gstr2JsonOfAnotherGstinAMonthAlreadyLoadedOrAnotherShapeIsRefused()
+        public void Gstr2JsonOfAnotherGstinAMonthAlreadyLoadedOrAnotherShapeIsRefusedAndAFailedReadCanBeRetried()
         {
             string folder = TempFolder();
             QualaVanUI form = Open(new QualaVanUI());
             Data.UserGSTIN = Samples.UserGSTIN;
             Assert.Null(Call(form, "GetJSONPurchase", Samples.Gstr2Json(folder, Samples.Sharma)));
             Assert.StartsWith("GSTIN DO NOT MATCH.", Messages.Last());
+            string badDate = System.IO.Path.Combine(folder, "bad_date.json");
+            System.IO.File.WriteAllText(badDate, System.IO.File.ReadAllText(Samples.Gstr2Json(folder)).Replace("05-04-2024", "2024-04-05"));
+            Assert.Null(Call(form, "GetJSONPurchase", badDate));
+            Assert.Contains("FormatException", Messages.Last());
             Assert.Equal(6, ((DataTable)Call(form, "GetJSONPurchase", Samples.Gstr2Json(folder))).Rows.Count);
             Assert.Null(Call(form, "GetJSONPurchase", Samples.Gstr2Json(folder, period: "042025")));
             Assert.Equal("JSON file for month of April already selected!", Messages.Last());

@@ -12,10 +12,11 @@ namespace Tests
         public const string Bharat = "29AAGCB7383J1Z4";
         public const string Ravi = "07AAACR5055K1Z9";
 
-        // Name, GSTIN, invoice no., date, value, rate, taxable; a title row stands above the header row.
+        // Name, GSTIN, invoice no., date, value, rate, taxable; a title row stands above the header
+        // row, and a last column "#" numbers the lines.
         static readonly object[][] Purchases =
         {
-            new object[] { "Sharma Traders", Sharma, "S-101", new DateTime(2024, 4, 5), 1180, 18, 1000 },
+            new object[] { "Sharma Traders", " " + Sharma, "S-101", new DateTime(2024, 4, 5), 1180, 18, 1000 },
             new object[] { "Sharma Traders", Sharma, "S-102", new DateTime(2024, 4, 10), 2371.8, 18, 2010 },
             new object[] { "Sharma Traders", Sharma, "S-103", new DateTime(2024, 4, 12), 590, 18, 500 },
             new object[] { "Sharma Traders", Sharma, "S-104", new DateTime(2024, 4, 15), 1180, 18, 1000 },
@@ -33,7 +34,7 @@ namespace Tests
                 ExcelWorksheet sheet = package.Workbook.Worksheets.Add("Purchase");
                 package.Workbook.Worksheets.Add("Notes").Cells["A1"].Value = "not read";
                 sheet.Cells["A1"].Value = "Purchase Register April 2024";
-                string[] headers = { "Supplier Name", "Supplier GSTIN", "Invoice No.", "Invoice Date", "Invoice Value", "GST Rate", "Taxable Amt", "POS" };
+                string[] headers = { "Supplier Name", "Supplier GSTIN", "Invoice No.", "Invoice Date", "Invoice Value", "GST Rate", "Taxable Amt", "POS", "#" };
                 for (int c = 0; c < headers.Length; c++)
                     sheet.Cells[2, c + 1].Value = headers[c];
                 for (int r = 0; r < Purchases.Length; r++)
@@ -42,6 +43,7 @@ namespace Tests
                         sheet.Cells[r + 3, c + 1].Value = Purchases[r][c];
                     sheet.Cells[r + 3, 4].Style.Numberformat.Format = "dd-mm-yyyy";
                     sheet.Cells[r + 3, 8].Value = "27";
+                    sheet.Cells[r + 3, 9].Value = r + 1;
                 }
                 package.SaveAs(new FileInfo(path));
             }

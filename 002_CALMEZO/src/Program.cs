@@ -37,11 +37,13 @@ namespace CALMEZO
                 if (args[0].ToUpper() == "S") 
                 {
                     // The first digit in the folder name marks where its four-character code
-                    // starts; with no digit cnt is -1 and Substring throws, and nothing here
-                    // catches it.
+                    // starts; with no digit cnt is -1 and Substring throws, which is shown as the
+                    // sending path shows it before the program exits.
                     int cnt = args[1].IndexOfAny(new[] { '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' });
                     // For example "ABC2023X" becomes ...\DATA2023\ABC2023X.
-                    string sy = servername + "\\DATA" + args[1].Substring(cnt, 4) + "\\" + args[1];
+                    string sy;
+                    try { sy = servername + "\\DATA" + args[1].Substring(cnt, 4) + "\\" + args[1]; }
+                    catch (Exception ex) { MessageBox.Show(ex.ToString()); return; }
                     Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + sy; 
                     // The new connection string is written to the settings in memory only and is
                     // never saved, so each launch has to set it again before the form opens.

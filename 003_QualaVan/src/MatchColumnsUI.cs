@@ -253,7 +253,7 @@ namespace QualaVan
                         // If the GSTIN's first two characters equal the user's state code, the tax
                         // is split into equal CGST and SGST halves; otherwise it is all IGST.
                         // Example: 180 gives 90 + 90, or IGST 180.
-                        if (Data.UserStateCode == Convert.ToString(dataRow[text]).Substring(0, 2))
+                        if (Data.UserStateCode == Convert.ToString(dataRow[text]).Trim().Substring(0, 2))
                         {
                             dataRow2["igst_amt"] = 0;
                             // Each half is rounded on its own with Math.Round's default to-even

@@ -79,8 +79,6 @@ namespace QualaVan
                     // overwrite it.
                     if (string.IsNullOrWhiteSpace(Data.SetYear))
                         Data.SetYear = Data.Year;
-                    // The month is recorded here, before any invoice is parsed.
-                    Data.SelectedMonths.Add(Data.Month); // adding selected months
                 }
 
                 var docdata = jsonFile.docdata;
@@ -195,6 +193,9 @@ namespace QualaVan
                 }
 
                 tbl_MonthlyMain.AcceptChanges();
+                // The month is recorded once every invoice has been read, so a file that fails
+                // to parse can be loaded again once corrected.
+                Data.SelectedMonths.Add(Data.Month); // adding selected months
                 return tbl_MonthlyMain;
             }
             catch (Exception ex)

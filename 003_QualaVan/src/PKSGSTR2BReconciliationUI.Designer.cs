@@ -148,7 +148,8 @@ namespace QualaVan
                 {
                     newFilePath = Path.GetFullPath(dlg.FileName);
 
-                    if (File.Exists(newFilePath))
+                    // The file chosen is replaced only when the template is there to fill it.
+                    if (File.Exists(newFilePath) && File.Exists("GSTR_2B_Recon.xlsx"))
                         File.Delete(newFilePath);
                 }
                 else

@@ -287,7 +287,7 @@ namespace QualaVan
                     DataTable dataTable1 = oCon1.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                     foreach (DataRow row in dataTable1.Rows)
                     {
-                        if (row["TABLE_NAME"].ToString().Contains("$"))
+                        if (row["TABLE_NAME"].ToString().TrimEnd('\'').EndsWith("$"))
                         {
                             sheetList.Add(row["TABLE_NAME"].ToString().Replace("$", "").ToUpper());
                         }
@@ -418,8 +418,9 @@ namespace QualaVan
                 {
                     // Two headers that reduce to the same name, such as "GST-IN" and "GSTIN", make
                     // the rename throw a DuplicateNameException. That is caught below and returns
-                    // null, which aborts the load.
-                    dc.ColumnName = Regex.Replace(dc.ColumnName, "[^a-zA-Z0-9]", "").ToUpper().Trim();
+                    // null, which aborts the load. A header that reduces to nothing keeps its name.
+                    string colName = Regex.Replace(dc.ColumnName, "[^a-zA-Z0-9]", "").ToUpper().Trim();
+                    if (!string.IsNullOrWhiteSpace(colName)) dc.ColumnName = colName;
                 }
 
                 dt.AcceptChanges();

@@ -79,10 +79,6 @@ namespace QualaVan
                 if (string.IsNullOrWhiteSpace(Data.SetYear))
                     Data.SetYear = Data.Year;
 
-                // The month is recorded before any invoice is read, so it stays recorded even if a
-                // later row fails to parse and null is returned.
-                Data.SelectedMonths.Add(Data.Month);
-
                 dynamic dynOb_b2b = dynObj.b2b;
 
                 // Each b2b entry is one supplier; its GSTIN and CFS flag are repeated on every
@@ -164,6 +160,10 @@ namespace QualaVan
                 // Marks every row unchanged so the caller starts from a table with no pending row
                 // states.
                 dt.AcceptChanges();
+
+                // The month is recorded only once every invoice has been read, so a file that
+                // fails to parse can be loaded again once corrected.
+                Data.SelectedMonths.Add(Data.Month);
 
                 return dt;
             }

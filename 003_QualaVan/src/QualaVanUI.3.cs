@@ -436,8 +436,8 @@ namespace QualaVan
                 foreach (DataRow dr in distinctInvoiceTable.Rows)
                 {
                     int mTotalRows = 0;
-                    int totalRows = matchErrorTable.Select("supplier_gstin='" + dr["supplier_gstin"] + "' AND invoice_no='" + dr["invoice_no"] + "'").Count();
-                    mTotalRows = matchErrorTable.Select("match_error='' AND supplier_gstin='" + dr["supplier_gstin"] + "' AND invoice_no='" + dr["invoice_no"] + "'").Count();
+                    int totalRows = matchErrorTable.Select("supplier_gstin='" + dr["supplier_gstin"] + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Replace("'", "''") + "'").Count();
+                    mTotalRows = matchErrorTable.Select("match_error='' AND supplier_gstin='" + dr["supplier_gstin"] + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Replace("'", "''") + "'").Count();
                     
                     if (mTotalRows == totalRows)
                         full_match++;
@@ -445,7 +445,7 @@ namespace QualaVan
                     {
                         // These prefixes must match the texts written by GetMismatch. 'INVOICE
                         // MISSING%' covers both the "IN RETURN" and "IN PURCHASE" texts.
-                        mTotalRows = matchErrorTable.Select("(match_error LIKE 'SUPPLIER RETURN MISSING%' OR match_error LIKE 'INVOICE MISSING%' OR match_error LIKE 'INVALID SUPPLIER GSTIN%' ) AND supplier_gstin='" + dr["supplier_gstin"] + "' AND invoice_no='" + dr["invoice_no"] + "'").Count();
+                        mTotalRows = matchErrorTable.Select("(match_error LIKE 'SUPPLIER RETURN MISSING%' OR match_error LIKE 'INVOICE MISSING%' OR match_error LIKE 'INVALID SUPPLIER GSTIN%' ) AND supplier_gstin='" + dr["supplier_gstin"] + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Replace("'", "''") + "'").Count();
                         if (mTotalRows > 0)
                             no_match++;
                         else
@@ -531,7 +531,7 @@ namespace QualaVan
                             {
                                 // From here on, rows are matched by supplier GSTIN and trimmed
                                 // invoice number.
-                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "'";
+                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
 
                                 drMatch = gstDataTable.Select(strFilter);
 
@@ -587,14 +587,14 @@ namespace QualaVan
                                 {
                                     // The invoice number exists in the return, so the rate is
                                     // checked next. One invoice can have several rate rows.
-                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "' AND gst_rate=" + altavexDR["gst_rate"] + "";
+                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + "";
                                     drMatch = gstDataTable.Select(strFilter);
                                     if (drMatch.Count() == 0)
                                     {
                                         // No row at this rate. A row for the same invoice with a
                                         // taxable amount within ±2 means the rate differs;
                                         // otherwise the rate is missing.
-                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "' AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 2M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 2M) + "";
+                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 2M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 2M) + "";
                                         drMatch = gstDataTable.Select(strFilter);
                                         if (drMatch.Count() == 1)
                                             altavexDR["match_error"] = "GST RATE MISMATCH: " + Convert.ToDecimal(drMatch[0]["gst_rate"]).ToString("0.00").PadLeft(6, ' ');
@@ -605,11 +605,11 @@ namespace QualaVan
                                     {
                                         // The rate matches, and the taxable amount is now allowed
                                         // only ±1, a tighter band than the ±2 used above.
-                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + "";
+                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + "";
                                         drMatch = gstDataTable.Select(strFilter);
                                         if (drMatch.Count() == 0)
                                         {
-                                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "' AND gst_rate=" + altavexDR["gst_rate"] + "";
+                                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + "";
                                             drMatch = gstDataTable.Select(strFilter);
                                             // The reported difference is purchase minus return,
                                             // taken against the first row at this rate. For
@@ -624,11 +624,11 @@ namespace QualaVan
                                         {
                                             // Cess is accepted within ±1 only after rate and
                                             // taxable amount have matched.
-                                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + " AND cess_amt>=" + (Convert.ToDecimal(altavexDR["cess_amt"]) - 1M) + " AND cess_amt<=" + (Convert.ToDecimal(altavexDR["cess_amt"]) + 1M) + "";
+                                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + " AND cess_amt>=" + (Convert.ToDecimal(altavexDR["cess_amt"]) - 1M) + " AND cess_amt<=" + (Convert.ToDecimal(altavexDR["cess_amt"]) + 1M) + "";
                                             drMatch = gstDataTable.Select(strFilter);
                                             if (drMatch.Count() == 0)
                                             {
-                                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + "";
+                                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + "";
                                                 drMatch = gstDataTable.Select(strFilter);
                                                 // The difference is purchase cess minus return cess,
                                                 // taken against the first row that matched on rate
@@ -642,13 +642,13 @@ namespace QualaVan
                                             {
                                                 // Invoice value is compared within ±1 against any
                                                 // row of the invoice, whatever its rate.
-                                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "'"
+                                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "'"
                                                             + " AND invoice_value>=" + (Convert.ToDecimal(altavexDR["invoice_value"]) - 1M) + ""
                                                             + " AND invoice_value<=" + (Convert.ToDecimal(altavexDR["invoice_value"]) + 1M) + "";
                                                 drMatch = gstDataTable.Select(strFilter);
                                                 if (drMatch.Count() == 0)
                                                 {
-                                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "'";
+                                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
                                                     drMatch = gstDataTable.Select(strFilter);
                                                     // Purchase value minus the first return row's value.
                                                     // For 1180.00 against 1178.00 it shows 2.00.
@@ -662,11 +662,11 @@ namespace QualaVan
                                                     // Place of supply is compared as trimmed text and is
                                                     // the last check. Passing it clears match_error,
                                                     // which marks a full match.
-                                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "' AND pos='" + Convert.ToString(altavexDR["pos"]).ToString().Trim() + "'";
+                                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND pos='" + Convert.ToString(altavexDR["pos"]).ToString().Trim() + "'";
                                                     drMatch = gstDataTable.Select(strFilter);
                                                     if (drMatch.Count() == 0)
                                                     {
-                                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim() + "'";
+                                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
                                                         drMatch = gstDataTable.Select(strFilter);
                                                         if (drMatch.Count() > 0)
                                                             altavexDR["match_error"] = "POS MISMATCH: " + Convert.ToString(drMatch[0]["pos"]);

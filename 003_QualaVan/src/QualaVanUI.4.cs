@@ -67,7 +67,7 @@ namespace QualaVan
                     }
                     // This exact match uses only GSTIN and trimmed invoice number. A row whose
                     // number matches but whose date or amounts differ is still treated as matched.
-                    filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(row["invoice_no"]).ToString().Trim() + "'";
+                    filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(row["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
                     filteredRows = matchWithDataTable.Select(filter);
                     if (filteredRows.Count() == 0)
                     {

@@ -342,9 +342,9 @@ namespace QualaVan
                     DataTable dtSheet = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                     foreach (System.Data.DataRow drSheet in dtSheet.Rows)
                     {
-                        // Real worksheet names end with "$". Other entries, such as filter ranges,
-                        // are skipped unless they also contain "$".
-                        if (drSheet["TABLE_NAME"].ToString().Contains("$")) //Checks whether row contains '_xlnm#_FilterDatabase' or sheet name(i.e. sheet name always ends with $ sign)
+                        // Real worksheet names end with "$" (before the closing quote of a quoted
+                        // name). Other entries, such as filter ranges, are skipped.
+                        if (drSheet["TABLE_NAME"].ToString().TrimEnd('\'').EndsWith("$")) //Checks whether row contains '_xlnm#_FilterDatabase' or sheet name(i.e. sheet name always ends with $ sign)
                         {
                             // The "$" is removed and the name is upper-cased before display.
                             // ReadExcel adds "$" back when it builds the query.
@@ -454,9 +454,11 @@ namespace QualaVan
                 foreach (DataColumn dc in dt.Columns)
                 {
                     // This applies the same cleaning as GetExcelColumnNames, so the names shown
-                    // for matching agree with the table's real column names. If two headers clean
-                    // to the same text, the rename throws, and the catch returns null.
-                    dc.ColumnName = Regex.Replace(dc.ColumnName, "[^a-zA-Z0-9]", "").ToUpper().Trim();
+                    // for matching agree with the table's real column names. A header that cleans
+                    // to nothing keeps its name. If two headers clean to the same text, the rename
+                    // throws, and the catch returns null.
+                    string cName = Regex.Replace(dc.ColumnName, "[^a-zA-Z0-9]", "").ToUpper().Trim();
+                    if (!string.IsNullOrWhiteSpace(cName)) dc.ColumnName = cName;
                 }
 
                 dt.AcceptChanges();

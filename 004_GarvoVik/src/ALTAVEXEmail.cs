@@ -51,9 +51,8 @@ namespace GarvoVik
 			{
 				foreach (string line in File.ReadLines(emailAddFile))
 				{
-					// Substring match, so an address contained in a longer line counts as already
-					// present.
-					if (line.Contains(toAddress))
+					// A line holds one address; only the same address counts as already present.
+					if (line == toAddress)
 					{return;}
 				}
 				
@@ -88,7 +87,10 @@ namespace GarvoVik
 		         smtp.UseDefaultCredentials = false;
 		         smtp.Credentials = new NetworkCredential(fromAddress1, pass);
 
-				MailMessage mail = new MailMessage();
+				// Disposing the message releases the attachment's file, also when the send fails.
+				using (smtp)
+				using (MailMessage mail = new MailMessage())
+				{
 			        mail.To.Add(toAddress);
 			        mail.From = new MailAddress(fromAddress1);
 			        mail.Subject = subject;
@@ -107,7 +109,7 @@ namespace GarvoVik
 					// Runs only after a successful send, so failed sends are neither logged nor
 					// recorded.
 					LogEmail();
-
+				}
 			}
 			catch (Exception ex)
 			{throw ex;}
