@@ -36,7 +36,7 @@ namespace Tests
         string DataFolder(string name)
         {
             string data = Path.Combine(_folder, name);
-            Tables(data, "002_CALMEZO/schema.sql");
+            Tables(data, "CALMEZO/schema.sql");
             Settings["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + data.ToUpper().Replace('/', '\\');
             Settings["SmsGatewayUrl"] = "http://127.0.0.1:" + _port + "/send";
             return data;
@@ -76,7 +76,7 @@ namespace Tests
         {
             string program = Path.Combine(_folder, "program");
             Directory.CreateDirectory(program);
-            foreach (string file in Directory.GetFiles(Path.Combine(Root, "002_CALMEZO/bin/Debug/net48")))
+            foreach (string file in Directory.GetFiles(Path.Combine(Root, "CALMEZO/bin/Debug/net48")))
                 File.Copy(file, Path.Combine(program, Path.GetFileName(file)));
             string config = Path.Combine(program, "CALMEZO.exe.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("http://localhost:8089/send", "http://127.0.0.1:" + _port + "/send"));
@@ -94,7 +94,7 @@ namespace Tests
         {
             string exe = Program();
             string data = Path.Combine(Path.GetDirectoryName(exe), "DATA2024", "ABC2024X");
-            Tables(data, "002_CALMEZO/schema.sql");
+            Tables(data, "CALMEZO/schema.sql");
             string arguments = " ABC2024X db Billing INV-9 APP {0} \"Your order is ready\" 1 2026-12-14 \"\" acct1";
 
             Assert.Equal(0, Run(exe, "0 S" + string.Format(arguments, "9876543210")));

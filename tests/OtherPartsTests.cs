@@ -15,7 +15,7 @@ namespace Tests
         public void RenameFileMovesTheFileAndNeedsBothArguments()
         {
             string folder = TempFolder();
-            string exe = Path.Combine(Root, "001_RenameFile/bin/Debug/net48/RenameFile.exe");
+            string exe = Path.Combine(Root, "RenameFile/bin/Debug/net48/RenameFile.exe");
             File.WriteAllText(Path.Combine(folder, "a.txt"), "data");
             Assert.Equal(0, Run(exe, "a.txt sub_b.txt", workingDirectory: folder));
             Assert.False(File.Exists(Path.Combine(folder, "a.txt")));

@@ -12,7 +12,7 @@ namespace Tests
     /// <summary>DB mode: a main folder with the firms, a firm folder for R and DATA2024/ABC2024X for S.</summary>
     public class QualaVanDbTests
     {
-        const string Schema = "003_QualaVan/schema.sql";
+        const string Schema = "QualaVan/schema.sql";
 
         static string Purchase(string series, string invoice, string date, string received, decimal value, decimal rate, decimal taxable, string gstin = Samples.Sharma)
         {

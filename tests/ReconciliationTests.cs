@@ -79,7 +79,7 @@ namespace Tests
         {
             string folder = TempFolder();
             PKSGSTR2BReconciliationUI form = Reconciled(folder);
-            Directory.SetCurrentDirectory(Path.Combine(Root, "003_QualaVan/bin/Debug/net48"));
+            Directory.SetCurrentDirectory(Path.Combine(Root, "QualaVan/bin/Debug/net48"));
             string recon = Path.Combine(folder, "recon.xlsx");
             FileToPick = recon;
             Call(form, "altavexButton_SaveToExcel_Click", null, EventArgs.Empty);
