@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Linq;
-using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
@@ -84,33 +83,33 @@ namespace QualaVan
         /// Builds one row per spreadsheet row. Returns null as soon as any row has a bad GSTIN,
         /// invoice no., date, value, rate or taxable amount, so nothing is handed on.
         /// </summary>
-        private System.Data.DataTable CreateDataTable()
+        private DataTable CreateDataTable()
         {
             try
             {
                 #region Getting names of columns from ComboBox
                 // An unselected optional combo yields a name that the POS, cess and name steps
                 // test with IsNullOrWhiteSpace before using it as a column index.
-                string text = this.altavexComboBox_gstin.GetItemText(this.altavexComboBox_gstin.SelectedItem);
-                string text2 = this.altavexComboBox_invoice_no.GetItemText(this.altavexComboBox_invoice_no.SelectedItem);
-                string text3 = this.altavexComboBox_invoice_date.GetItemText(this.altavexComboBox_invoice_date.SelectedItem);
-                string text4 = this.altavexComboBox_invoice_amt.GetItemText(this.altavexComboBox_invoice_amt.SelectedItem);
-                string text5 = this.altavexComboBox_gst_rate.GetItemText(this.altavexComboBox_gst_rate.SelectedItem);
-                string text6 = this.altavexComboBox_taxable_amt.GetItemText(this.altavexComboBox_taxable_amt.SelectedItem);
-                string text7 = this.altavexComboBox_pos.GetItemText(this.altavexComboBox_pos.SelectedItem);
-                string text8 = this.altavexComboBox_supplier_name.GetItemText(this.altavexComboBox_supplier_name.SelectedItem);
-                string text9 = this.altavexComboBox_cess.GetItemText(this.altavexComboBox_cess.SelectedItem);
+                string gstinColumn = this.altavexComboBox_gstin.GetItemText(this.altavexComboBox_gstin.SelectedItem);
+                string invoiceNoColumn = this.altavexComboBox_invoice_no.GetItemText(this.altavexComboBox_invoice_no.SelectedItem);
+                string invoiceDateColumn = this.altavexComboBox_invoice_date.GetItemText(this.altavexComboBox_invoice_date.SelectedItem);
+                string invoiceValueColumn = this.altavexComboBox_invoice_amt.GetItemText(this.altavexComboBox_invoice_amt.SelectedItem);
+                string gstRateColumn = this.altavexComboBox_gst_rate.GetItemText(this.altavexComboBox_gst_rate.SelectedItem);
+                string taxableAmtColumn = this.altavexComboBox_taxable_amt.GetItemText(this.altavexComboBox_taxable_amt.SelectedItem);
+                string posColumn = this.altavexComboBox_pos.GetItemText(this.altavexComboBox_pos.SelectedItem);
+                string supplierNameColumn = this.altavexComboBox_supplier_name.GetItemText(this.altavexComboBox_supplier_name.SelectedItem);
+                string cessColumn = this.altavexComboBox_cess.GetItemText(this.altavexComboBox_cess.SelectedItem);
                 #endregion
 
                 #region Create DataTable
-                System.Data.DataTable dataTable = new System.Data.DataTable();
+                DataTable dataTable = new DataTable();
 
                 // match_error is always left empty here.
                 dataTable.Columns.Add("match_error", typeof(string));
                 dataTable.Columns.Add("supplier_name", typeof(string));
                 dataTable.Columns.Add("supplier_gstin", typeof(string));
                 dataTable.Columns.Add("invoice_no", typeof(string));
-                dataTable.Columns.Add("invoice_date", typeof(System.DateTime));
+                dataTable.Columns.Add("invoice_date", typeof(DateTime));
                 dataTable.Columns.Add("invoice_value", typeof(decimal));
                 dataTable.Columns.Add("pos", typeof(string));
                 dataTable.Columns.Add("gst_rate", typeof(decimal));
@@ -124,31 +123,31 @@ namespace QualaVan
                 // Adding row
                 try
                 {
-                    foreach (System.Data.DataRow dataRow in this._excelRawDataTable.Rows)
+                    foreach (DataRow excelRow in _excelRawDataTable.Rows)
                     {
                         // Reading stops at the first row whose GSTIN and invoice no. are both
                         // blank; any filled rows below it are never read.
-                        if (string.IsNullOrWhiteSpace(Convert.ToString(dataRow[text])) && string.IsNullOrWhiteSpace(Convert.ToString(dataRow[text2])))
+                        if (string.IsNullOrWhiteSpace(Convert.ToString(excelRow[gstinColumn])) && string.IsNullOrWhiteSpace(Convert.ToString(excelRow[invoiceNoColumn])))
                         {
                             break;
                         }
 
-                        DataRow dataRow2 = dataTable.NewRow();
+                        DataRow newRow = dataTable.NewRow();
 
-                        dataRow2["match_error"] = "";
+                        newRow["match_error"] = "";
 
                         #region GSTIN
                         // The trimmed GSTIN must be 10 to 16 characters. The tax split below takes
                         // its first two characters, so it depends on this check.
-                        if (dataRow[text] != System.DBNull.Value && !string.IsNullOrWhiteSpace(Convert.ToString(dataRow[text])) && Enumerable.Count(Convert.ToString(dataRow[text]).Trim()) >= 10 && Enumerable.Count(Convert.ToString(dataRow[text]).Trim()) <= 16)
+                        if (excelRow[gstinColumn] != DBNull.Value && !string.IsNullOrWhiteSpace(Convert.ToString(excelRow[gstinColumn])) && Convert.ToString(excelRow[gstinColumn]).Trim().Length >= 10 && Convert.ToString(excelRow[gstinColumn]).Trim().Length <= 16)
                         {
-                            dataRow2["supplier_gstin"] = Convert.ToString(dataRow[text]).Trim();
+                            newRow["supplier_gstin"] = Convert.ToString(excelRow[gstinColumn]).Trim();
 
                         }
                         else
                         {
                             
-                            _ = MessageBox.Show("Supplier GSTIN not in the correct format. Please match correct column.", "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                            MessageBox.Show("Supplier GSTIN not in the correct format. Please match correct column.", "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             
                             // One bad row rejects the whole import, not just that row.
                             return null;
@@ -157,9 +156,9 @@ namespace QualaVan
 
                         #region Invoice No
                         // Invoice no. must be non-blank and at most 18 characters after trimming.
-                        if (dataRow[text2] != DBNull.Value && !string.IsNullOrWhiteSpace(Convert.ToString(dataRow[text2])) && Enumerable.Count(Convert.ToString(dataRow[text2]).Trim()) <= 18)
+                        if (excelRow[invoiceNoColumn] != DBNull.Value && !string.IsNullOrWhiteSpace(Convert.ToString(excelRow[invoiceNoColumn])) && Convert.ToString(excelRow[invoiceNoColumn]).Trim().Length <= 18)
                         {
-                            dataRow2["invoice_no"] = Convert.ToString(dataRow[text2]).Trim();
+                            newRow["invoice_no"] = Convert.ToString(excelRow[invoiceNoColumn]).Trim();
                         }
                         else
                         {
@@ -174,7 +173,7 @@ namespace QualaVan
                         {
                             // A blank cell arrives as DBNull, which Convert.ToDateTime rejects.
                             // Text cells are parsed with the current culture.
-                            dataRow2["invoice_date"] = Convert.ToDateTime(dataRow[text3]);
+                            newRow["invoice_date"] = Convert.ToDateTime(excelRow[invoiceDateColumn]);
                         }
                         catch
                         {
@@ -189,7 +188,7 @@ namespace QualaVan
                         {
                             // Blank (DBNull) cells also fail Convert.ToDecimal, so a missing
                             // amount, rate or taxable value rejects the import.
-                            dataRow2["invoice_value"] = Convert.ToDecimal(dataRow[text4]);
+                            newRow["invoice_value"] = Convert.ToDecimal(excelRow[invoiceValueColumn]);
                         }
                         catch
                         {
@@ -202,7 +201,7 @@ namespace QualaVan
                         #region GST Rate
                         try
                         {
-                            dataRow2["gst_rate"] = Convert.ToDecimal(dataRow[text5]);
+                            newRow["gst_rate"] = Convert.ToDecimal(excelRow[gstRateColumn]);
                         }
                         catch
                         {
@@ -215,7 +214,7 @@ namespace QualaVan
                         #region taxable amt
                         try
                         {
-                            dataRow2["taxable_amt"] = Convert.ToDecimal(dataRow[text6]);
+                            newRow["taxable_amt"] = Convert.ToDecimal(excelRow[taxableAmtColumn]);
                         }
                         catch
                         {
@@ -231,42 +230,42 @@ namespace QualaVan
                             // POS is optional. The first two characters are kept only when they
                             // are digits; otherwise the firm's state code is used, and any
                             // exception leaves it empty.
-                            if (!String.IsNullOrWhiteSpace(text7) && dataRow[text7] != DBNull.Value && Convert.ToString(dataRow[text7]).Count() >= 2 && Regex.IsMatch(Convert.ToString(dataRow[text7]).Trim().Substring(0, 2), @"^\d+$"))
+                            if (!String.IsNullOrWhiteSpace(posColumn) && excelRow[posColumn] != DBNull.Value && Convert.ToString(excelRow[posColumn]).Length >= 2 && Regex.IsMatch(Convert.ToString(excelRow[posColumn]).Trim().Substring(0, 2), @"^\d+$"))
                             {
-                                dataRow2["pos"] = Convert.ToString(dataRow[text7]).Trim().Substring(0, 2);
+                                newRow["pos"] = Convert.ToString(excelRow[posColumn]).Trim().Substring(0, 2);
                             }
                             else
                             {
-                                dataRow2["pos"] = Firm.FirmStateCode;
+                                newRow["pos"] = Firm.FirmStateCode;
                             }
                         }
                         catch
                         {
-                            dataRow2["pos"] = "";
+                            newRow["pos"] = "";
                         }
                         #endregion
 
                         #region Calculating separate taxes
                         // The rate is a percentage, e.g. rate 18 on taxable 1000 gives 180.
-                        decimal _gstValue = Convert.ToDecimal(dataRow[text5]) * Convert.ToDecimal(dataRow[text6]) / 100;
+                        decimal gstValue = Convert.ToDecimal(excelRow[gstRateColumn]) * Convert.ToDecimal(excelRow[taxableAmtColumn]) / 100;
                                
                         // If the GSTIN's first two characters equal the user's state code, the tax
                         // is split into equal CGST and SGST halves; otherwise it is all IGST.
                         // Example: 180 gives 90 + 90, or IGST 180.
-                        if (Data.UserStateCode == Convert.ToString(dataRow[text]).Trim().Substring(0, 2))
+                        if (Data.UserStateCode == Convert.ToString(excelRow[gstinColumn]).Trim().Substring(0, 2))
                         {
-                            dataRow2["igst_amt"] = 0;
+                            newRow["igst_amt"] = 0;
                             // Each half is rounded on its own with Math.Round's default to-even
                             // rule. A tax of 0.05 gives halves of 0.025, each rounded to 0.02, so
                             // the two parts sum to 0.04.
-                            dataRow2["cgst_amt"] = Math.Round((_gstValue / 2), 2);
-                            dataRow2["sgst_amt"] = Math.Round((_gstValue / 2), 2);
+                            newRow["cgst_amt"] = Math.Round((gstValue / 2), 2);
+                            newRow["sgst_amt"] = Math.Round((gstValue / 2), 2);
                         }
                         else
                         {
-                            dataRow2["igst_amt"] = Math.Round(_gstValue, 2);
-                            dataRow2["cgst_amt"] = 0;
-                            dataRow2["sgst_amt"] = 0;
+                            newRow["igst_amt"] = Math.Round(gstValue, 2);
+                            newRow["cgst_amt"] = 0;
+                            newRow["sgst_amt"] = 0;
                         }
                         #endregion
 
@@ -275,54 +274,54 @@ namespace QualaVan
                         {
                             // Cess is optional. A blank or unparseable cell becomes 0 without any
                             // message.
-                            if (!String.IsNullOrWhiteSpace(text9) && dataRow[text9] != DBNull.Value)
+                            if (!String.IsNullOrWhiteSpace(cessColumn) && excelRow[cessColumn] != DBNull.Value)
                             {
-                                dataRow2["cess_amt"] = Convert.ToDecimal(dataRow[text9]);
+                                newRow["cess_amt"] = Convert.ToDecimal(excelRow[cessColumn]);
                             }
                             else
                             {
-                                dataRow2["cess_amt"] = 0;
+                                newRow["cess_amt"] = 0;
                             }
                         }
                         catch
                         {
-                            dataRow2["cess_amt"] = 0;
+                            newRow["cess_amt"] = 0;
                         }
                         #endregion
 
                         #region Name
                         try
                         {
-                            if (!String.IsNullOrWhiteSpace(text8) && dataRow[text8] != DBNull.Value)
+                            if (!String.IsNullOrWhiteSpace(supplierNameColumn) && excelRow[supplierNameColumn] != DBNull.Value)
                             {
-                                dataRow2["supplier_name"] = Convert.ToString(dataRow[text8]).Trim();
+                                newRow["supplier_name"] = Convert.ToString(excelRow[supplierNameColumn]).Trim();
                             }
                             else
                             {
-                                dataRow2["supplier_name"] = "";
+                                newRow["supplier_name"] = "";
                             }
                         }
                         catch
                         {
-                            dataRow2["supplier_name"] = "";
+                            newRow["supplier_name"] = "";
                         }
                         #endregion
 
-                        dataTable.Rows.Add(dataRow2);
+                        dataTable.Rows.Add(newRow);
                     }
                 }
                 catch (Exception ex)
                 {
                     // An exception here shows its text and still returns the rows added so far,
                     // which the caller accepts.
-                    _ = MessageBox.Show(ex.ToString());
+                    MessageBox.Show(ex.ToString());
                 }
 
                 return dataTable;
             }
             catch (Exception ex)
             {
-                _ = MessageBox.Show(ex.ToString());
+                MessageBox.Show(ex.ToString());
                 
                 return null;
             }
@@ -332,13 +331,13 @@ namespace QualaVan
         /// Runs the Validating handlers, then reports only the first of the six mandatory combos
         /// that has an error, in the order listed, and puts focus on it.
         /// </summary>
-        private bool ValidateSelectPeriodUI()
+        private bool ValidateMatchedColumns()
 		{
 			try
 			{
 				if (!ValidateChildren())
 				{
-					Control[] array = new Control[6]
+					Control[] mandatoryCombos =
 					{
 						altavexComboBox_gstin,
 						altavexComboBox_invoice_no,
@@ -347,7 +346,7 @@ namespace QualaVan
 						altavexComboBox_gst_rate,
 						altavexComboBox_taxable_amt
 					};
-					foreach (Control control in array)
+					foreach (Control control in mandatoryCombos)
 					{
 						if (errorProvider1.GetError(control) != string.Empty)
 						{
@@ -366,15 +365,15 @@ namespace QualaVan
 				return true;
                 #endregion
             }
-			catch (Exception _ex)
+			catch (Exception ex)
 			{
-				_ = MessageBox.Show(_ex.ToString());
+				MessageBox.Show(ex.ToString());
 				
 				return false;
 			}
 		}
 
-		public MatchColumnsUI(List<string> cNames, System.Data.DataTable excelDataTable)
+		public MatchColumnsUI(List<string> columnNames, DataTable excelDataTable)
 		{
             #region Initial Components
             InitializeComponent();
@@ -382,7 +381,7 @@ namespace QualaVan
             #endregion
 
             _excelRawDataTable = excelDataTable;
-            _columnNames = cNames;
+            _columnNames = columnNames;
 			// The caller's list is sorted in place, because this class keeps the same reference.
 			_columnNames.Sort();
 		}
@@ -390,11 +389,11 @@ namespace QualaVan
         {
             #region Set size
 
-            int _width = Screen.PrimaryScreen.Bounds.Width;
-            int _height = Screen.PrimaryScreen.Bounds.Height;
+            int width = Screen.PrimaryScreen.Bounds.Width;
+            int height = Screen.PrimaryScreen.Bounds.Height;
             // Sizes the dialog to 37% × 70% of the primary screen, e.g. 1920×1080 gives 710×756.
             // This must run after InitializeComponent, which sets the designer size.
-            this.Size = new System.Drawing.Size((int)(_width * 0.37), (int)(_height * 0.7));
+            this.Size = new System.Drawing.Size((int)(width * 0.37), (int)(height * 0.7));
             
             #endregion
 
@@ -425,15 +424,15 @@ namespace QualaVan
 				// Each combo gets its own BindingSource. If they shared one over the same list,
 				// they would share a current position, and choosing a column in one combo would
 				// change all of them.
-				global::System.Windows.Forms.BindingSource bindingSource = new global::System.Windows.Forms.BindingSource();
-				global::System.Windows.Forms.BindingSource bindingSource2 = new global::System.Windows.Forms.BindingSource();
-				global::System.Windows.Forms.BindingSource bindingSource3 = new global::System.Windows.Forms.BindingSource();
-				global::System.Windows.Forms.BindingSource bindingSource4 = new global::System.Windows.Forms.BindingSource();
-				global::System.Windows.Forms.BindingSource bindingSource5 = new global::System.Windows.Forms.BindingSource();
-				global::System.Windows.Forms.BindingSource bindingSource6 = new global::System.Windows.Forms.BindingSource();
-				global::System.Windows.Forms.BindingSource bindingSource7 = new global::System.Windows.Forms.BindingSource();
-				global::System.Windows.Forms.BindingSource bindingSource8 = new global::System.Windows.Forms.BindingSource();
-				global::System.Windows.Forms.BindingSource bindingSource9 = new global::System.Windows.Forms.BindingSource();
+				BindingSource bindingSource = new BindingSource();
+				BindingSource bindingSource2 = new BindingSource();
+				BindingSource bindingSource3 = new BindingSource();
+				BindingSource bindingSource4 = new BindingSource();
+				BindingSource bindingSource5 = new BindingSource();
+				BindingSource bindingSource6 = new BindingSource();
+				BindingSource bindingSource7 = new BindingSource();
+				BindingSource bindingSource8 = new BindingSource();
+				BindingSource bindingSource9 = new BindingSource();
 				bindingSource.DataSource = _columnNames;
 				bindingSource2.DataSource = _columnNames;
 				bindingSource3.DataSource = _columnNames;
@@ -465,9 +464,9 @@ namespace QualaVan
 				altavexComboBox_cess.SelectedIndex = -1;
 				AutoMatchColumns();
 			}
-			catch (global::System.Exception ex)
+			catch (Exception ex)
 			{
-				_ = global::System.Windows.Forms.MessageBox.Show(ex.ToString());
+				MessageBox.Show(ex.ToString());
 				this.Close();
 			}
 		}
@@ -477,7 +476,7 @@ namespace QualaVan
             #region Validation
             try
             {
-                if (!ValidateSelectPeriodUI())
+                if (!ValidateMatchedColumns())
                 {
                     return;
                 }
@@ -485,14 +484,14 @@ namespace QualaVan
                 // mapping can be corrected.
                 Data.ExcelDataTable = CreateDataTable();
 
-                if (!(Data.ExcelDataTable is null))
+                if (Data.ExcelDataTable != null)
                 {
                     Close();
                 }
             }
             catch (Exception ex)
             {
-                _ = MessageBox.Show(ex.ToString());
+                MessageBox.Show(ex.ToString());
             }
             #endregion
 
@@ -508,42 +507,41 @@ namespace QualaVan
 				// sorted, the alphabetically last name wins when several match one field.
 				foreach (string item in _columnNames)
 				{
-					string text = item;
-					if (text.Contains("GSTIN") || text.Contains("GSTNO") || text.Contains("GSTNUMB"))
+					if (item.Contains("GSTIN") || item.Contains("GSTNO") || item.Contains("GSTNUMB"))
 					{
 						// Items is the same sorted list, so IndexOf finds the position of this
 						// name.
 						altavexComboBox_gstin.SelectedIndex = altavexComboBox_gstin.Items.IndexOf(item);
 					}
-					else if (text.Contains("INVOICENO") || text.Contains("INVOICENUMB") || text.Contains("INVNO") || text.Contains("INVNUMB") || text.Contains("BILLNO") || text.Contains("BILLNUMB"))
+					else if (item.Contains("INVOICENO") || item.Contains("INVOICENUMB") || item.Contains("INVNO") || item.Contains("INVNUMB") || item.Contains("BILLNO") || item.Contains("BILLNUMB"))
 					{
 						altavexComboBox_invoice_no.SelectedIndex = altavexComboBox_invoice_no.Items.IndexOf(item);
 					}
-					else if (text.Contains("INVOICEDATE") || text.Contains("INVDATE") || text.Contains("INVOICEDT") || text.Contains("INVDT") || text.Contains("BILLDATE") || text.Contains("BILLDT"))
+					else if (item.Contains("INVOICEDATE") || item.Contains("INVDATE") || item.Contains("INVOICEDT") || item.Contains("INVDT") || item.Contains("BILLDATE") || item.Contains("BILLDT"))
 					{
 						altavexComboBox_invoice_date.SelectedIndex = altavexComboBox_invoice_date.Items.IndexOf(item);
 					}
-					else if (text.Contains("INVOICEAMOUNT") || text.Contains("INVOICEAMT") || text.Contains("INVOICEVAL") || text.Contains("INVAMOUNT") || text.Contains("INVAMT") || text.Contains("INVVAL") || text.Contains("BILLAMOUNT") || text.Contains("BILLAMT") || text.Contains("BILLVAL"))
+					else if (item.Contains("INVOICEAMOUNT") || item.Contains("INVOICEAMT") || item.Contains("INVOICEVAL") || item.Contains("INVAMOUNT") || item.Contains("INVAMT") || item.Contains("INVVAL") || item.Contains("BILLAMOUNT") || item.Contains("BILLAMT") || item.Contains("BILLVAL"))
 					{
 						altavexComboBox_invoice_amt.SelectedIndex = altavexComboBox_invoice_amt.Items.IndexOf(item);
 					}
-					else if (text == "GSTRATE" || text == "RATE" || text == "GSTPERC" || text == "TAXRATE")
+					else if (item == "GSTRATE" || item == "RATE" || item == "GSTPERC" || item == "TAXRATE")
 					{
 						altavexComboBox_gst_rate.SelectedIndex = altavexComboBox_gst_rate.Items.IndexOf(item);
 					}
-					else if (text.Contains("TAXABLE"))
+					else if (item.Contains("TAXABLE"))
 					{
 						altavexComboBox_taxable_amt.SelectedIndex = altavexComboBox_taxable_amt.Items.IndexOf(item);
 					}
-					else if (text.Contains("POS") || text == "PLACEOFSUPPLY")
+					else if (item.Contains("POS") || item == "PLACEOFSUPPLY")
 					{
 						altavexComboBox_pos.SelectedIndex = altavexComboBox_pos.Items.IndexOf(item);
 					}
-					else if (text.Contains("SUPPLIERNAME") || text.Contains("SUPPNAME") || text.Contains("SUPNAME"))
+					else if (item.Contains("SUPPLIERNAME") || item.Contains("SUPPNAME") || item.Contains("SUPNAME"))
 					{
 						altavexComboBox_supplier_name.SelectedIndex = altavexComboBox_supplier_name.Items.IndexOf(item);
 					}
-					else if (text == "CESS" || text == "CESSPAID" || text == "CESSAMT" || text == "CESSVALUE" || text == "CESSVAL")
+					else if (item == "CESS" || item == "CESSPAID" || item == "CESSAMT" || item == "CESSVALUE" || item == "CESSVAL")
 					{
 						altavexComboBox_cess.SelectedIndex = altavexComboBox_cess.Items.IndexOf(item);
 					}
@@ -551,7 +549,7 @@ namespace QualaVan
 			}
 			catch (Exception ex)
 			{
-				_ = MessageBox.Show(ex.ToString());
+				MessageBox.Show(ex.ToString());
 			}
 		}
 
