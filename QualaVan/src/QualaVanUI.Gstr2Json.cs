@@ -58,13 +58,13 @@ namespace QualaVan
                     return null;
                 }
 
-                string dt1 = Convert.ToString(dynObj.fp); // RETURN PERIOD (MMYYYY)
+                string returnPeriod = Convert.ToString(dynObj.fp); // RETURN PERIOD (MMYYYY)
 
                 // Only the two-digit month is compared, so the same month of a different year also
                 // counts as already selected.
-                if (Data.SelectedMonths.Contains(dt1.Substring(0, 2)))
+                if (Data.SelectedMonths.Contains(returnPeriod.Substring(0, 2)))
                 {
-                    MessageBox.Show("JSON file for month of " + CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(Convert.ToInt32(dt1.Substring(0, 2))) + " already selected!", "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show("JSON file for month of " + CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(Convert.ToInt32(returnPeriod.Substring(0, 2))) + " already selected!", "", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     linkLabel_json.Text = "Add JSON";
                     linkLabel_json.Enabled = true;
                     return null;
@@ -72,8 +72,8 @@ namespace QualaVan
 
                 // The period "fp" is MMYYYY: "042018" gives Month "04" and Year "2018". A period
                 // shorter than six characters makes Substring throw and ends in the catch below.
-                Data.Month = dt1.Substring(0, 2);
-                Data.Year = dt1.Substring(2, 4);
+                Data.Month = returnPeriod.Substring(0, 2);
+                Data.Year = returnPeriod.Substring(2, 4);
 
                 // The first file loaded fixes SetYear; files loaded later do not change it.
                 if (string.IsNullOrWhiteSpace(Data.SetYear))

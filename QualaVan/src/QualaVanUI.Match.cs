@@ -28,7 +28,6 @@ namespace QualaVan
                 // The main folder is the parent of the current working directory, so the result
                 // depends on where the process was started.
                 ConnectionInfo.MainFolderPath = Directory.GetParent(Directory.GetCurrentDirectory()).FullName;
-                String _altavexFolder = _dataFolderName;
                 Properties.Settings.Default["ConnectionStringPharma5"] = "Provider=VFPOLEDB.1;Data Source=" + ConnectionInfo.MainFolderPath;
                 // Refreshes the connection strings section so the changed setting is read on the
                 // next connection.
@@ -37,13 +36,12 @@ namespace QualaVan
                 switch (_altavexSoftType)
                 {
                     case "R":
-                        ConnectionInfo.FirmDataFolderPath = ConnectionInfo.MainFolderPath + @"\" + _altavexFolder;
+                        ConnectionInfo.FirmDataFolderPath = ConnectionInfo.MainFolderPath + @"\" + _dataFolderName;
                         Properties.Settings.Default["ConnectionStringData"] = "Provider=VFPOLEDB.1;Data Source=" + ConnectionInfo.FirmDataFolderPath;
                         ConfigurationManager.RefreshSection("connectionStrings");
 
-                        DataTable firmDT = new DataTable();
                         ALTAVEXDataSetRetailTableAdapters.FirmsTableAdapter firmTA = new ALTAVEXDataSetRetailTableAdapters.FirmsTableAdapter();
-                        firmDT = (DataTable)firmTA.GetDataByFirmCode(_altavexFolder);
+                        DataTable firmDT = firmTA.GetDataByFirmCode(_dataFolderName);
                         // Rows[0] throws when no firm matches the code. The catch then returns
                         // false.
                         Firm.FirmName = Convert.ToString(firmDT.Rows[0]["firm_name"]).Trim();
@@ -52,27 +50,26 @@ namespace QualaVan
                         Firm.FirmYear = Convert.ToString(firmDT.Rows[0]["firm_year"]).Trim();
                         Firm.SaleSeries = Convert.ToString(firmDT.Rows[0]["sale_series"]);
                         Firm.PurchaseSeries = Convert.ToString(firmDT.Rows[0]["purchase_series"]);
-                        Firm.FirmCode = _altavexFolder;
+                        Firm.FirmCode = _dataFolderName;
                         break;
 
                     case "S":
                         // For type "S" the data folder name uses the four characters that start at
                         // the first digit of the code. A code without a digit, or with fewer than
                         // four characters after it, throws in Substring.
-                        int i_altavex = _altavexFolder.IndexOfAny("1234567890".ToCharArray());
+                        int firstDigit = _dataFolderName.IndexOfAny("1234567890".ToCharArray());
 
-                        ConnectionInfo.FirmDataFolderPath = ConnectionInfo.MainFolderPath + @"\DATA" + _altavexFolder.Substring(i_altavex, 4) + @"\" + _altavexFolder;
+                        ConnectionInfo.FirmDataFolderPath = ConnectionInfo.MainFolderPath + @"\DATA" + _dataFolderName.Substring(firstDigit, 4) + @"\" + _dataFolderName;
                         Properties.Settings.Default["ConnectionStringData"] = "Provider=VFPOLEDB.1;Data Source=" + ConnectionInfo.FirmDataFolderPath;
                         ConfigurationManager.RefreshSection("connectionStrings");
 
-                        DataTable firmstDT = new DataTable();
                         ALTAVEXDataSetStockistTableAdapters.FirmsTableAdapter firmstTA = new ALTAVEXDataSetStockistTableAdapters.FirmsTableAdapter();
-                        firmstDT = (DataTable)firmstTA.GetDataByFirmCode(_altavexFolder);
+                        DataTable firmstDT = firmstTA.GetDataByFirmCode(_dataFolderName);
                         Firm.FirmName = Convert.ToString(firmstDT.Rows[0]["firm_name"]).Trim();
                         Firm.FirmGSTIN = Convert.ToString(firmstDT.Rows[0]["firm_gstin"]).Trim();
                         Firm.FirmStateCode = Convert.ToString(firmstDT.Rows[0]["firm_state_code"]).Trim();
                         Firm.FirmYear = Convert.ToString(firmstDT.Rows[0]["firm_year"]).Trim();
-                        Firm.FirmCode = _altavexFolder;
+                        Firm.FirmCode = _dataFolderName;
                         break;
 
                     default:
@@ -94,7 +91,7 @@ namespace QualaVan
                 if (ex.Message.Contains("VFPOLEDB.1"))
                     Process.Start("VFPOLEDBSetup.msi");
                 else
-                    MessageBox.Show(ex.Message.ToString());
+                    MessageBox.Show(ex.Message);
                 return false;
             }
         }
@@ -402,10 +399,10 @@ namespace QualaVan
             {
                 try
                 {
-                    label_sgst_diff.Text = Convert.ToString(((Convert.ToDecimal(label_sgst_excel.Text) - Convert.ToDecimal(label_sgst_json.Text)).ToString("###0.00")));
-                    label_cgst_diff.Text = Convert.ToString(((Convert.ToDecimal(label_cgst_excel.Text) - Convert.ToDecimal(label_cgst_json.Text)).ToString("###0.00")));
-                    label_igst_diff.Text = Convert.ToString(((Convert.ToDecimal(label_igst_excel.Text) - Convert.ToDecimal(label_igst_json.Text)).ToString("###0.00")));
-                    label_cess_diff.Text = Convert.ToString(((Convert.ToDecimal(label_cess_excel.Text) - Convert.ToDecimal(label_cess_json.Text)).ToString("###0.00")));
+                    label_sgst_diff.Text = (Convert.ToDecimal(label_sgst_excel.Text) - Convert.ToDecimal(label_sgst_json.Text)).ToString("###0.00");
+                    label_cgst_diff.Text = (Convert.ToDecimal(label_cgst_excel.Text) - Convert.ToDecimal(label_cgst_json.Text)).ToString("###0.00");
+                    label_igst_diff.Text = (Convert.ToDecimal(label_igst_excel.Text) - Convert.ToDecimal(label_igst_json.Text)).ToString("###0.00");
+                    label_cess_diff.Text = (Convert.ToDecimal(label_cess_excel.Text) - Convert.ToDecimal(label_cess_json.Text)).ToString("###0.00");
                 }
                 catch (Exception ex)
                 {
@@ -479,9 +476,7 @@ namespace QualaVan
         {
             try 
             {
-                DataTable altavexDistinctDataTable = new DataTable();
-
-                altavexDistinctDataTable = altavexDataTable.Copy();
+                DataTable altavexDistinctDataTable = altavexDataTable.Copy();
                 // ToTable with distinct set to true drops repeated purchase lines, so identical
                 // rows are compared and counted once.
                 altavexDistinctDataTable = new DataView(altavexDistinctDataTable).ToTable(true, new string[] { "match_error", "supplier_name", "supplier_gstin", "invoice_no", "invoice_date", "invoice_value", "pos", "gst_rate", "taxable_amt", "cess_amt" });
@@ -507,7 +502,7 @@ namespace QualaVan
                     }
                     else
                     {
-                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' ";
+                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' ";
 
                         DataRow[] drMatch = gstDataTable.Select(strFilter);
 
@@ -520,7 +515,7 @@ namespace QualaVan
                         {
                             // Any return row for this supplier with cfs='N' marks every purchase
                             // row of that supplier, before invoice numbers are compared.
-                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND cfs='N'";
+                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND cfs='N'";
                             drMatch = gstDataTable.Select(strFilter);
 
                             if(drMatch.Count() > 0)
@@ -531,7 +526,7 @@ namespace QualaVan
                             {
                                 // From here on, rows are matched by supplier GSTIN and trimmed
                                 // invoice number.
-                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
+                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "'";
 
                                 drMatch = gstDataTable.Select(strFilter);
 
@@ -545,7 +540,7 @@ namespace QualaVan
                                     // 1005 and 845.46 to 849.46. The date is written with the
                                     // invariant culture because DataTable expressions read #...#
                                     // dates that way.
-                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "'"
+                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "'"
                                                 + " AND invoice_date=#" + Convert.ToDateTime(altavexDR["invoice_date"]).ToString(CultureInfo.InvariantCulture) + "#"
                                                 + " AND invoice_value>=" + (Convert.ToDecimal(altavexDR["invoice_value"]) - 5M) + ""
                                                 + " AND invoice_value<=" + (Convert.ToDecimal(altavexDR["invoice_value"]) + 5M) + ""
@@ -568,7 +563,7 @@ namespace QualaVan
                                     {
                                         // The same search without the date. Exactly one hit means
                                         // only the date differs.
-                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "'"
+                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "'"
                                                     + " AND invoice_value>=" + (Convert.ToDecimal(altavexDR["invoice_value"]) - 5M) + ""
                                                     + " AND invoice_value<=" + (Convert.ToDecimal(altavexDR["invoice_value"]) + 5M) + ""
                                                     + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 2M) + ""
@@ -587,14 +582,14 @@ namespace QualaVan
                                 {
                                     // The invoice number exists in the return, so the rate is
                                     // checked next. One invoice can have several rate rows.
-                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + "";
+                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + "";
                                     drMatch = gstDataTable.Select(strFilter);
                                     if (drMatch.Count() == 0)
                                     {
                                         // No row at this rate. A row for the same invoice with a
                                         // taxable amount within ±2 means the rate differs;
                                         // otherwise the rate is missing.
-                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 2M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 2M) + "";
+                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 2M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 2M) + "";
                                         drMatch = gstDataTable.Select(strFilter);
                                         if (drMatch.Count() == 1)
                                             altavexDR["match_error"] = "GST RATE MISMATCH: " + Convert.ToDecimal(drMatch[0]["gst_rate"]).ToString("0.00").PadLeft(6, ' ');
@@ -605,11 +600,11 @@ namespace QualaVan
                                     {
                                         // The rate matches, and the taxable amount is now allowed
                                         // only ±1, a tighter band than the ±2 used above.
-                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + "";
+                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + "";
                                         drMatch = gstDataTable.Select(strFilter);
                                         if (drMatch.Count() == 0)
                                         {
-                                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + "";
+                                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + "";
                                             drMatch = gstDataTable.Select(strFilter);
                                             // The reported difference is purchase minus return,
                                             // taken against the first row at this rate. For
@@ -624,11 +619,11 @@ namespace QualaVan
                                         {
                                             // Cess is accepted within ±1 only after rate and
                                             // taxable amount have matched.
-                                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + " AND cess_amt>=" + (Convert.ToDecimal(altavexDR["cess_amt"]) - 1M) + " AND cess_amt<=" + (Convert.ToDecimal(altavexDR["cess_amt"]) + 1M) + "";
+                                            strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + " AND cess_amt>=" + (Convert.ToDecimal(altavexDR["cess_amt"]) - 1M) + " AND cess_amt<=" + (Convert.ToDecimal(altavexDR["cess_amt"]) + 1M) + "";
                                             drMatch = gstDataTable.Select(strFilter);
                                             if (drMatch.Count() == 0)
                                             {
-                                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + "";
+                                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "' AND gst_rate=" + altavexDR["gst_rate"] + " AND taxable_amt>=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(altavexDR["taxable_amt"]) + 1M) + "";
                                                 drMatch = gstDataTable.Select(strFilter);
                                                 // The difference is purchase cess minus return cess,
                                                 // taken against the first row that matched on rate
@@ -642,13 +637,13 @@ namespace QualaVan
                                             {
                                                 // Invoice value is compared within ±1 against any
                                                 // row of the invoice, whatever its rate.
-                                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "'"
+                                                strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "'"
                                                             + " AND invoice_value>=" + (Convert.ToDecimal(altavexDR["invoice_value"]) - 1M) + ""
                                                             + " AND invoice_value<=" + (Convert.ToDecimal(altavexDR["invoice_value"]) + 1M) + "";
                                                 drMatch = gstDataTable.Select(strFilter);
                                                 if (drMatch.Count() == 0)
                                                 {
-                                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
+                                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "'";
                                                     drMatch = gstDataTable.Select(strFilter);
                                                     // Purchase value minus the first return row's value.
                                                     // For 1180.00 against 1178.00 it shows 2.00.
@@ -662,11 +657,11 @@ namespace QualaVan
                                                     // Place of supply is compared as trimmed text and is
                                                     // the last check. Passing it clears match_error,
                                                     // which marks a full match.
-                                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND pos='" + Convert.ToString(altavexDR["pos"]).ToString().Trim() + "'";
+                                                    strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "' AND pos='" + Convert.ToString(altavexDR["pos"]).Trim() + "'";
                                                     drMatch = gstDataTable.Select(strFilter);
                                                     if (drMatch.Count() == 0)
                                                     {
-                                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
+                                                        strFilter = "supplier_gstin='" + Convert.ToString(altavexDR["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(altavexDR["invoice_no"]).Trim().Replace("'", "''") + "'";
                                                         drMatch = gstDataTable.Select(strFilter);
                                                         if (drMatch.Count() > 0)
                                                             altavexDR["match_error"] = "POS MISMATCH: " + Convert.ToString(drMatch[0]["pos"]);
@@ -702,7 +697,6 @@ namespace QualaVan
                 // it was.
                 altavexDistinctDataTable.DefaultView.Sort = "invoice_date ASC,  invoice_no ASC, gst_rate ASC";
 
-                _matchDataTable = new DataTable();
                 _matchDataTable = altavexDistinctDataTable;
 
                 // Counts are worked out from the new table before the filter combo is reset to its

@@ -24,8 +24,7 @@ namespace QualaVan
             try
             {
 
-                DataTable returnDataTable = new DataTable();
-                returnDataTable = baseDataTable.Copy();
+                DataTable returnDataTable = baseDataTable.Copy();
                 if (!returnDataTable.Columns.Contains("match_error"))
                     returnDataTable.Columns.Add(new DataColumn("match_error", typeof(string)));
                 if (!returnDataTable.Columns.Contains("supplier_name"))
@@ -58,7 +57,7 @@ namespace QualaVan
                     }
                     // If the supplier has no rows at all in the match table, every invoice from
                     // that supplier is reported as missing.
-                    filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).ToString().Trim() + "' ";
+                    filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).Trim() + "' ";
                     DataRow[] filteredRows = matchWithDataTable.Select(filter);
                     if (filteredRows.Count() == 0)
                     {
@@ -67,7 +66,7 @@ namespace QualaVan
                     }
                     // This exact match uses only GSTIN and trimmed invoice number. A row whose
                     // number matches but whose date or amounts differ is still treated as matched.
-                    filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(row["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
+                    filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(row["invoice_no"]).Trim().Replace("'", "''") + "'";
                     filteredRows = matchWithDataTable.Select(filter);
                     if (filteredRows.Count() == 0)
                     {
@@ -77,12 +76,12 @@ namespace QualaVan
                         // taxable_amt 847.46 accept 995.00–1005.00 and 845.46–849.46. The date is
                         // written in invariant form between # signs, which is how DataTable
                         // expressions read date literals.
-                        filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).ToString().Trim()
+                        filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).Trim()
                                                     + "' AND invoice_date=#" + Convert.ToDateTime(row["invoice_date"]).ToString(CultureInfo.InvariantCulture) + "#"
-                                                    + " AND invoice_value>=" + (Convert.ToDecimal(row["invoice_value"]) - Convert.ToDecimal(5))
-                                                    + " AND invoice_value<=" + (Convert.ToDecimal(row["invoice_value"]) + Convert.ToDecimal(5))
-                                                    + " AND taxable_amt>=" + (Convert.ToDecimal(row["taxable_amt"]) - Convert.ToDecimal(2))
-                                                    + " AND taxable_amt<=" + (Convert.ToDecimal(row["taxable_Amt"]) + Convert.ToDecimal(2))
+                                                    + " AND invoice_value>=" + (Convert.ToDecimal(row["invoice_value"]) - 5M)
+                                                    + " AND invoice_value<=" + (Convert.ToDecimal(row["invoice_value"]) + 5M)
+                                                    + " AND taxable_amt>=" + (Convert.ToDecimal(row["taxable_amt"]) - 2M)
+                                                    + " AND taxable_amt<=" + (Convert.ToDecimal(row["taxable_Amt"]) + 2M)
                                                     + " AND gst_rate=" + row["gst_rate"];
                         filteredRows = matchWithDataTable.Select(filter);
                         // One to three candidates each report the invoice number of one candidate
@@ -99,11 +98,11 @@ namespace QualaVan
                             // Same tolerances as above, but without the date. Only a single
                             // candidate is reported as a date mismatch, shown as dd-MM-yy. Zero or
                             // several candidates mark the row as missing.
-                            filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).ToString().Trim()
-                                                        + "' AND invoice_value>=" + (Convert.ToDecimal(row["invoice_value"]) - Convert.ToDecimal(5))
-                                                        + " AND invoice_value<=" + (Convert.ToDecimal(row["invoice_value"]) + Convert.ToDecimal(5))
-                                                        + " AND taxable_amt>=" + (Convert.ToDecimal(row["taxable_amt"]) - Convert.ToDecimal(2))
-                                                        + " AND taxable_amt<=" + (Convert.ToDecimal(row["taxable_Amt"]) + Convert.ToDecimal(2))
+                            filter = "supplier_gstin='" + Convert.ToString(row["supplier_gstin"]).Trim()
+                                                        + "' AND invoice_value>=" + (Convert.ToDecimal(row["invoice_value"]) - 5M)
+                                                        + " AND invoice_value<=" + (Convert.ToDecimal(row["invoice_value"]) + 5M)
+                                                        + " AND taxable_amt>=" + (Convert.ToDecimal(row["taxable_amt"]) - 2M)
+                                                        + " AND taxable_amt<=" + (Convert.ToDecimal(row["taxable_Amt"]) + 2M)
                                                         + " AND gst_rate=" + row["gst_rate"];
                                                         
                             filteredRows = matchWithDataTable.Select(filter);
@@ -158,9 +157,9 @@ namespace QualaVan
                     label_source_path.Font = new Font("Segoe UI Semibold", 12);
                     linkLabel_source.Enabled = false;
                 }
-                catch (Exception ec)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(ec.ToString());
+                    MessageBox.Show(ex.ToString());
                 }
 
             }));
@@ -249,7 +248,7 @@ namespace QualaVan
                     // is unambiguous.
                     foreach (DataColumn dc in mismatchDataTable.Columns)
                     {
-                        dc.ColumnName = (dc.ColumnName).ToUpper();
+                        dc.ColumnName = dc.ColumnName.ToUpper();
                     }
                     mismatchDataTable.AcceptChanges();
                     dataGridView1.DataSource = mismatchDataTable;
@@ -330,7 +329,7 @@ namespace QualaVan
                 {
                     DataTable tempDataTable = dtExcel.Select("supplier_gstin='" + temprow[0] + "'").CopyToDataTable();
                     string supplierGSTIN="";
-                    string sypplierName="";
+                    string supplierName="";
                     decimal purchTaxable=0;
                     decimal purchIGST=0;
                     decimal purchSGST=0;
@@ -349,7 +348,7 @@ namespace QualaVan
                         {
                             // The supplier name is taken only from purchase rows, and the last row
                             // read wins.
-                            sypplierName = Convert.ToString(row["supplier_name"]);
+                            supplierName = Convert.ToString(row["supplier_name"]);
                             purchTaxable += Convert.ToDecimal(row["taxable_amt"]);
                             purchIGST += Convert.ToDecimal(row["igst_amt"]);
                             purchSGST += Convert.ToDecimal(row["sgst_amt"]);
@@ -368,7 +367,7 @@ namespace QualaVan
                     }
                     DataRow newRow = returnTable.NewRow();
                     newRow["supplier_gstin"] = supplierGSTIN;
-                    newRow["supplier_name"] = sypplierName;
+                    newRow["supplier_name"] = supplierName;
                     newRow["purch_taxable"] = purchTaxable;
                     newRow["purch_igst"] = purchIGST;
                     newRow["purch_sgst"] = purchSGST;
