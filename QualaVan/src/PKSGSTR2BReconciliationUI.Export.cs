@@ -33,71 +33,71 @@ namespace QualaVan
                         File.Delete(newFilePath);
                     
                     //CREATE EXCEL DOCUMENT
-                    ExcelExport.ExcelDocument exxcl = new ExcelExport.ExcelDocument();
-                    exxcl.UserName = "ALTAVEX";
-                    exxcl.CodePage = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ANSICodePage;
+                    ExcelExport.ExcelDocument xls = new ExcelExport.ExcelDocument();
+                    xls.UserName = "ALTAVEX";
+                    xls.CodePage = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ANSICodePage;
 
                     //SET COLUMN WIDTH                    
-                    exxcl.ColumnWidth(0, 300);
-                    exxcl.ColumnWidth(1, 280);
-                    exxcl.ColumnWidth(2, 150);
-                    exxcl.ColumnWidth(3, 110);
-                    exxcl.ColumnWidth(4, 110);
-                    exxcl.ColumnWidth(5, 110);
-                    exxcl.ColumnWidth(6, 110);
-                    exxcl.ColumnWidth(7, 100);
-                    exxcl.ColumnWidth(8, 110);
-                    exxcl.ColumnWidth(9, 110);
-                    exxcl.ColumnWidth(10, 110);
-                    exxcl.ColumnWidth(11, 110);
-                    exxcl.ColumnWidth(12, 110);
-                    exxcl.ColumnWidth(13, 110);
-                    exxcl.ColumnWidth(14, 110);
-                    exxcl.ColumnWidth(15, 110);
-                    exxcl.ColumnWidth(16, 110);
+                    xls.ColumnWidth(0, 300);
+                    xls.ColumnWidth(1, 280);
+                    xls.ColumnWidth(2, 150);
+                    xls.ColumnWidth(3, 110);
+                    xls.ColumnWidth(4, 110);
+                    xls.ColumnWidth(5, 110);
+                    xls.ColumnWidth(6, 110);
+                    xls.ColumnWidth(7, 100);
+                    xls.ColumnWidth(8, 110);
+                    xls.ColumnWidth(9, 110);
+                    xls.ColumnWidth(10, 110);
+                    xls.ColumnWidth(11, 110);
+                    xls.ColumnWidth(12, 110);
+                    xls.ColumnWidth(13, 110);
+                    xls.ColumnWidth(14, 110);
+                    xls.ColumnWidth(15, 110);
+                    xls.ColumnWidth(16, 110);
 
                     //SET HEADER FONT AND ALIGNMENT
-                    exxcl[0, 0].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 0].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 1].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 1].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 2].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 2].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 3].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 3].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 4].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 4].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 5].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 5].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 6].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 6].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 7].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 7].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 8].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 8].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 9].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 9].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 10].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 10].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 11].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 11].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 12].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 12].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 13].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 13].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 14].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 14].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 15].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 15].Alignment = ExcelExport.Alignment.Centered;
-                    exxcl[0, 16].Font = new Font("Courier New", Convert.ToSingle(10), FontStyle.Bold);
-                    exxcl[0, 16].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 0].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 0].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 1].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 1].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 2].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 2].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 3].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 3].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 4].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 4].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 5].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 5].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 6].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 6].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 7].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 7].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 8].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 8].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 9].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 9].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 10].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 10].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 11].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 11].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 12].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 12].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 13].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 13].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 14].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 14].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 15].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 15].Alignment = ExcelExport.Alignment.Centered;
+                    xls[0, 16].Font = new Font("Courier New", 10F, FontStyle.Bold);
+                    xls[0, 16].Alignment = ExcelExport.Alignment.Centered;
 
                     //ADD HEADERS
                     int noOfColumns = dataTableToExport.Columns.Count;
 
                     for (int col = 0; col < noOfColumns; col++)
                     {
-                        exxcl.Cell(0, col).Value = dataTableToExport.Columns[col].ColumnName;
+                        xls.Cell(0, col).Value = dataTableToExport.Columns[col].ColumnName;
                     }
 
                     //ADD REST ROW DATA
@@ -109,7 +109,7 @@ namespace QualaVan
                         cindex = 0;
                         for (int col = 0; col < noOfColumns; col++)
                         {
-                            exxcl.Cell(rindex, cindex).Value = dr[col];
+                            xls.Cell(rindex, cindex).Value = dr[col];
                             cindex++;
                         }
                         rindex++;
@@ -117,7 +117,7 @@ namespace QualaVan
 
                     //SAVE EXCEL
                     FileStream stream = new FileStream(newFilePath, FileMode.Create);
-                    exxcl.Save(stream);
+                    xls.Save(stream);
                     stream.Close();
 
                     System.Diagnostics.Process.Start(newFilePath);

@@ -40,8 +40,8 @@ namespace QualaVan
                 try
                 {
                     linkLabel_source.Text = "Firm";
-                    label_source_path.Text = Firm.FirmName.Trim(); ;
-                    label_gstin.Text = Firm.FirmGSTIN.Trim(); ;
+                    label_source_path.Text = Firm.FirmName.Trim();
+                    label_gstin.Text = Firm.FirmGSTIN.Trim();
                     label_source_path.Font = new System.Drawing.Font("Segoe UI Semibold", 12F);
                     linkLabel_source.Enabled = false;
                 }
@@ -84,9 +84,8 @@ namespace QualaVan
         {
             try
             {
-                DataTable matchDataTable = new DataTable();
                 // Work on a copy so the shared purchase table keeps no match columns or verdicts.
-                matchDataTable = altavexDataTable.Copy();
+                DataTable matchDataTable = altavexDataTable.Copy();
                 matchDataTable.Columns.Add("match_type", typeof(string));
                 // remove the columns which are not needed for comparison
                 matchDataTable = new DataView(matchDataTable).ToTable(true, new string[] { "supplier_gstin", "supplier_name", "invoice_no", "invoice_date", "invoice_value", "taxable_amt", "igst_amt", "cgst_amt", "sgst_amt", "cess_amt", "match_type", "match_error" });
@@ -110,7 +109,7 @@ namespace QualaVan
                     }
                     // Supplier-only lookup. When the supplier is absent from the return, no
                     // invoice-level comparison is meaningful.
-                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' ";
+                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' ";
                     DataRow[] drFiltered = gstDataTable.Select(strFilterExpression);
                     if (drFiltered.Count() == 0)
                     {
@@ -121,7 +120,7 @@ namespace QualaVan
                     // Single quotes in the invoice number are doubled so the DataTable filter
                     // literal stays well-formed. The GSTIN is not escaped and relies on having
                     // passed validation.
-                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
+                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Trim().Replace("'", "''") + "'";
                     drFiltered = gstDataTable.Select(strFilterExpression);
                     if (drFiltered.Count() == 0)
                     {
@@ -130,7 +129,7 @@ namespace QualaVan
                         // ±2. For example, value 1180 and taxable 1000 accept 1175–1185 and
                         // 998–1002. The date goes in as an invariant-culture literal so the filter
                         // reads it the same under any locale.
-                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_date=#" + Convert.ToDateTime(dr["invoice_date"]).ToString(CultureInfo.InvariantCulture) + "# AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - (new decimal(5))) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + (new decimal(5))) + " AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - (new decimal(2))) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_Amt"]) + (new decimal(2)));
+                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_date=#" + Convert.ToDateTime(dr["invoice_date"]).ToString(CultureInfo.InvariantCulture) + "# AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - 5M) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + 5M) + " AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - 2M) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_Amt"]) + 2M);
                         drFiltered = gstDataTable.Select(strFilterExpression);
                         // When one to three rows fit, the last of them is named as the likely
                         // renumbered invoice. Four or more fits are treated as too ambiguous and
@@ -145,7 +144,7 @@ namespace QualaVan
                         {
                             // Same tolerances without the date. Only a single hit counts as a date
                             // mismatch, so two or more candidates end as missing in the return.
-                            strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - (new decimal(5))) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + (new decimal(5))) + " AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - (new decimal(2))) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_Amt"]) + (new decimal(2)));
+                            strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - 5M) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + 5M) + " AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - 2M) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_Amt"]) + 2M);
                             drFiltered = gstDataTable.Select(strFilterExpression);
                             if (drFiltered.Count() == 1)
                                 dr["match_error"] = "INVOICE DATE MISMATCH: " + Convert.ToDateTime(drFiltered[0]["invoice_date"]).ToString("dd-MM-yy");
@@ -163,11 +162,11 @@ namespace QualaVan
                     }
                     // Invoice number found. The taxable amount must now agree within ±1, so
                     // 1000.00 accepts 999.00–1001.00.
-                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - (decimal.One)) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_amt"]) + (decimal.One));
+                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_amt"]) + 1M);
                     drFiltered = gstDataTable.Select(strFilterExpression);
                     if (drFiltered.Count() == 0)
                     {
-                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
+                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Trim().Replace("'", "''") + "'";
                         drFiltered = gstDataTable.Select(strFilterExpression);
                         // The reported difference is purchase minus return, taken against the
                         // first return row with that number. It is right-padded to width 10 so the
@@ -181,11 +180,11 @@ namespace QualaVan
                     }
                     // Taxable amount agrees, so cess is tested next with the same ±1 window.
                     // Checks run in this order, and each row gets only the first difference found.
-                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - (decimal.One)) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_amt"]) + (decimal.One)) + " AND cess_amt>=" + (Convert.ToDecimal(dr["cess_amt"]) - (decimal.One)) + " AND cess_amt<=" + (Convert.ToDecimal(dr["cess_amt"]) + (decimal.One));
+                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_amt"]) + 1M) + " AND cess_amt>=" + (Convert.ToDecimal(dr["cess_amt"]) - 1M) + " AND cess_amt<=" + (Convert.ToDecimal(dr["cess_amt"]) + 1M);
                     drFiltered = gstDataTable.Select(strFilterExpression);
                     if (drFiltered.Count() == 0)
                     {
-                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - (decimal.One)) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_amt"]) + (decimal.One));
+                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Trim().Replace("'", "''") + "' AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - 1M) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_amt"]) + 1M);
                         drFiltered = gstDataTable.Select(strFilterExpression);
                         if (drFiltered.Count() > 0)
                             dr["match_error"] = "CESS AMT DIFF: " + (Convert.ToDecimal(dr["cess_amt"]) - Convert.ToDecimal(drFiltered[0]["cess_amt"])).ToString("###0.00").PadLeft(10, ' ');
@@ -196,11 +195,11 @@ namespace QualaVan
                     }
                     // Invoice value is checked last, also within ±1. A row that passes every step
                     // is a full match.
-                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).ToString().Trim().Replace("'", "''") + "' AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - (decimal.One)) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + (decimal.One));
+                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Trim().Replace("'", "''") + "' AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - 1M) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + 1M);
                     drFiltered = gstDataTable.Select(strFilterExpression);
                     if (drFiltered.Count() == 0)
                     {
-                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
+                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Trim().Replace("'", "''") + "'";
                         drFiltered = gstDataTable.Select(strFilterExpression);
                         if (drFiltered.Count() > 0)
                             dr["match_error"] = "INVOICE VALUE DIFF: " + (Convert.ToDecimal(dr["invoice_value"]) - Convert.ToDecimal(drFiltered[0]["invoice_value"])).ToString("###0.00").PadLeft(10, ' ');
@@ -225,7 +224,6 @@ namespace QualaVan
                 }
 
                 // Kept on the form for later use. It is set to null when matching fails.
-                this._matchDataTable = new DataTable();
                 this._matchDataTable = matchDataTable;
                 _matchDataTable.DefaultView.Sort = "supplier_name ASC";
                 return matchDataTable;
@@ -246,8 +244,7 @@ namespace QualaVan
         {
             try
             {
-                DataTable invoicesNotFoundInALTAVEXDataTable = new DataTable();
-                invoicesNotFoundInALTAVEXDataTable = baseDataTable.Copy();
+                DataTable invoicesNotFoundInALTAVEXDataTable = baseDataTable.Copy();
 
                 // The return table may lack these columns, and the projection below needs every
                 // name it lists.
@@ -274,7 +271,7 @@ namespace QualaVan
                         dr["match_error"] = "INVALID SUPPLIER GSTIN";
                         continue;
                     }
-                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' ";
+                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' ";
                     DataRow[] drFiltered = matchWithDataTable.Select(strFilterExpression);
                     if (drFiltered.Count() == 0)
                     {
@@ -282,11 +279,11 @@ namespace QualaVan
                         dr["match_type"] = "MIS MATCH";
                         continue;
                     }
-                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).ToString().Trim().Replace("'", "''") + "'";
+                    strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_no='" + Convert.ToString(dr["invoice_no"]).Trim().Replace("'", "''") + "'";
                     drFiltered = matchWithDataTable.Select(strFilterExpression);
                     if (drFiltered.Count() == 0)
                     {
-                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_date=#" + Convert.ToDateTime(dr["invoice_date"]).ToString(CultureInfo.InvariantCulture) + "# AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - (new decimal(5))) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + (new decimal(5))) + " AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - (new decimal(2))) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_Amt"]) + (new decimal(2)));
+                        strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_date=#" + Convert.ToDateTime(dr["invoice_date"]).ToString(CultureInfo.InvariantCulture) + "# AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - 5M) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + 5M) + " AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - 2M) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_Amt"]) + 2M);
                         drFiltered = matchWithDataTable.Select(strFilterExpression);
                         // Same date and amount tolerances as the forward pass. A row found this
                         // way still returns from the loop here without being picked up, because
@@ -299,7 +296,7 @@ namespace QualaVan
                             dr["match_error"] = "INVOICE NUMBER MISMATCH: " + Convert.ToString(drFiltered[2]["invoice_no"]);
                         else
                         {
-                            strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).ToString().Trim() + "' AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - (new decimal(5))) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + (new decimal(5))) + " AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - (new decimal(2))) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_Amt"]) + (new decimal(2)));
+                            strFilterExpression = "supplier_gstin='" + Convert.ToString(dr["supplier_gstin"]).Trim() + "' AND invoice_value>=" + (Convert.ToDecimal(dr["invoice_value"]) - 5M) + " AND invoice_value<=" + (Convert.ToDecimal(dr["invoice_value"]) + 5M) + " AND taxable_amt>=" + (Convert.ToDecimal(dr["taxable_amt"]) - 2M) + " AND taxable_amt<=" + (Convert.ToDecimal(dr["taxable_Amt"]) + 2M);
                             drFiltered = matchWithDataTable.Select(strFilterExpression);
                             if (drFiltered.Count() == 1)
                                 dr["match_error"] = "INVOICE DATE MISMATCH: " + Convert.ToDateTime(drFiltered[0]["invoice_date"]).ToString("dd-MM-yy");
@@ -319,10 +316,10 @@ namespace QualaVan
                 DataTable notFoundInPurchaseDataTable = null;
                 // This string must match the error text assigned above exactly, or the rows will
                 // not be picked up.
-                DataRow[] drFiltered2 = invoicesNotFoundInALTAVEXDataTable.Select("match_error='INVOICE MISSING IN PURCHASE'");
-                if (drFiltered2 != null && drFiltered2.Count() > 0)
+                DataRow[] missingRows = invoicesNotFoundInALTAVEXDataTable.Select("match_error='INVOICE MISSING IN PURCHASE'");
+                if (missingRows != null && missingRows.Count() > 0)
                 {
-                    notFoundInPurchaseDataTable = drFiltered2.CopyToDataTable<DataRow>();
+                    notFoundInPurchaseDataTable = missingRows.CopyToDataTable();
                     notFoundInPurchaseDataTable = new DataView(notFoundInPurchaseDataTable).ToTable(true, new string[] { "supplier_name", "supplier_gstin", "invoice_no", "invoice_date", "invoice_value", "taxable_amt", "igst_amt", "cgst_amt", "sgst_amt", "cess_amt", "match_type", "match_error" });
                 }
                 return notFoundInPurchaseDataTable;
@@ -342,7 +339,7 @@ namespace QualaVan
                     DataTable dt = null;
                     // For a quarterly return, the start moves back two months so the whole quarter
                     // is read, with the caller passing the last month.
-                    if (_isQuaterly)
+                    if (_isQuarterly)
                         fromDate = fromDate.AddMonths(-2);
                     #region "Select query from ALTAVEX"
                     // "S" and "R" pick different stored queries. Any other value leaves dt null,
@@ -447,16 +444,16 @@ namespace QualaVan
 
                 // The default value tags every existing row with its source, so they stay apart
                 // once the tables are merged.
-                DataColumn newColumn = new DataColumn("type");
-                newColumn.DataType = System.Type.GetType("System.String");
-                newColumn.DefaultValue = "altavex";
-                excelDataTable.Columns.Add(newColumn);
+                DataColumn purchaseColumn = new DataColumn("type");
+                purchaseColumn.DataType = typeof(string);
+                purchaseColumn.DefaultValue = "altavex";
+                excelDataTable.Columns.Add(purchaseColumn);
                 excelDataTable.AcceptChanges();
 
-                DataColumn newColumn2 = new DataColumn("type");
-                newColumn2.DataType = System.Type.GetType("System.String");
-                newColumn2.DefaultValue = "json";
-                jsonDataTable.Columns.Add(newColumn2);
+                DataColumn jsonColumn = new DataColumn("type");
+                jsonColumn.DataType = typeof(string);
+                jsonColumn.DefaultValue = "json";
+                jsonDataTable.Columns.Add(jsonColumn);
                 jsonDataTable.AcceptChanges();
 
                 // remove the columns which are not needed for comparison
@@ -478,7 +475,7 @@ namespace QualaVan
                 {
                     // At least one row always exists for a GSTIN taken from this same table, so
                     // CopyToDataTable has something to copy here.
-                    DataTable gstinWiseRows = excelDataTable.Select("supplier_gstin='" + Convert.ToString(dr[0]).Replace("'", "''") + "'").CopyToDataTable<DataRow>();
+                    DataTable gstinWiseRows = excelDataTable.Select("supplier_gstin='" + Convert.ToString(dr[0]).Replace("'", "''") + "'").CopyToDataTable();
 
                     string supGSTIN = "";
                     string supName = "";

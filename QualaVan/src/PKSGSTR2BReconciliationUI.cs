@@ -51,7 +51,7 @@ namespace QualaVan
         private string _altavexSoftType = "";
         private string _dataFolderName = "";
         private DataTable _matchDataTable = null;
-        private bool _isQuaterly = false;
+        private bool _isQuarterly = false;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -114,12 +114,11 @@ namespace QualaVan
         {
             try
             {
-                Keys keyPressed = keyData;
-                switch (keyPressed)
+                switch (keyData)
                 {
                     case (Keys.Escape):
-                        DialogResult MsgBoxResult = MessageBox.Show("Exit ALTAVEX GSTR-2 Matching Tool?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
-                        if (MsgBoxResult == DialogResult.Yes)
+                        DialogResult exit = MessageBox.Show("Exit ALTAVEX GSTR-2 Matching Tool?", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+                        if (exit == DialogResult.Yes)
                         {
                             Application.Exit();
                         }
@@ -267,25 +266,25 @@ namespace QualaVan
         /// check for null. The schema also lists named ranges, and any name containing "$" is
         /// included.
         /// </summary>
-        private System.Collections.Generic.List<string> GetSheetsInExcel(string filePath)
+        private List<string> GetSheetsInExcel(string filePath)
         {
             try
             {
-                OleDbConnectionStringBuilder oCSBuilder = new OleDbConnectionStringBuilder();
-                oCSBuilder.Provider = "Microsoft.ACE.OLEDB.12.0";
-                oCSBuilder.DataSource = filePath;
+                OleDbConnectionStringBuilder connectionString = new OleDbConnectionStringBuilder();
+                connectionString.Provider = "Microsoft.ACE.OLEDB.12.0";
+                connectionString.DataSource = filePath;
                 // HDR=YES takes the first row of the range as column names. IMEX=1 reads
                 // mixed-type columns as text, so numeric-looking invoice numbers and GSTINs are
                 // not turned into nulls.
-                oCSBuilder.Add("Extended Properties", "Excel 12.0 Xml;HDR=YES;IMEX=1");
-                System.Collections.Generic.List<string> sheetList = new System.Collections.Generic.List<string>();
+                connectionString.Add("Extended Properties", "Excel 12.0 Xml;HDR=YES;IMEX=1");
+                List<string> sheetList = new List<string>();
 
-                using (OleDbConnection oCon1 = new OleDbConnection(oCSBuilder.ConnectionString))
+                using (OleDbConnection conn = new OleDbConnection(connectionString.ConnectionString))
                 {
-                    oCon1.Open();
+                    conn.Open();
 
-                    DataTable dataTable1 = oCon1.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
-                    foreach (DataRow row in dataTable1.Rows)
+                    DataTable dtSheet = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                    foreach (DataRow row in dtSheet.Rows)
                     {
                         if (row["TABLE_NAME"].ToString().TrimEnd('\'').EndsWith("$"))
                         {
@@ -352,12 +351,12 @@ namespace QualaVan
             try
             {
                 DataTable dt = new DataTable();
-                OleDbConnectionStringBuilder oCSBuilder = new OleDbConnectionStringBuilder();
-                oCSBuilder.Provider = "Microsoft.ACE.OLEDB.12.0";
-                oCSBuilder.DataSource = Data.ExcelFilePath;
-                oCSBuilder.Add("Extended Properties", "Excel 12.0 Xml;HDR=YES;IMEX=1");
+                OleDbConnectionStringBuilder connectionString = new OleDbConnectionStringBuilder();
+                connectionString.Provider = "Microsoft.ACE.OLEDB.12.0";
+                connectionString.DataSource = Data.ExcelFilePath;
+                connectionString.Add("Extended Properties", "Excel 12.0 Xml;HDR=YES;IMEX=1");
 
-                using (OleDbConnection conn = new OleDbConnection(oCSBuilder.ConnectionString))
+                using (OleDbConnection conn = new OleDbConnection(connectionString.ConnectionString))
                 {
                     conn.Open();
 
