@@ -31,20 +31,20 @@ namespace CALMEZO
             {
                 // Strips the build subfolders so a debug build and a DOT_NET install both resolve
                 // to the same parent folder that holds the data folders.
-                string servername = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location).ToUpper().Replace("\\DOT_NET", "").Replace("\\DEBUG", "");
+                string programFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location).ToUpper().Replace("\\DOT_NET", "").Replace("\\DEBUG", "");
                 HistoryUI view; 
 
                 if (args[0].ToUpper() == "S") 
                 {
                     // The first digit in the folder name marks where its four-character code
-                    // starts; with no digit cnt is -1 and Substring throws, which is shown as the
-                    // sending path shows it before the program exits.
-                    int cnt = args[1].IndexOfAny(new[] { '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' });
+                    // starts; with no digit firstDigit is -1 and Substring throws, which is shown
+                    // as the sending path shows it before the program exits.
+                    int firstDigit = args[1].IndexOfAny(new[] { '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' });
                     // For example "ABC2023X" becomes ...\DATA2023\ABC2023X.
-                    string sy;
-                    try { sy = servername + "\\DATA" + args[1].Substring(cnt, 4) + "\\" + args[1]; }
+                    string dataFolder;
+                    try { dataFolder = programFolder + "\\DATA" + args[1].Substring(firstDigit, 4) + "\\" + args[1]; }
                     catch (Exception ex) { MessageBox.Show(ex.ToString()); return; }
-                    Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + sy; 
+                    Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + dataFolder; 
                     // The new connection string is written to the settings in memory only and is
                     // never saved, so each launch has to set it again before the form opens.
                     ConfigurationManager.RefreshSection("connectionStrings");
@@ -52,8 +52,8 @@ namespace CALMEZO
                 }
                 else if (args[0].ToUpper() == "R") 
                 {
-                    string sy = servername + "\\" + args[1];
-                    Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + sy; 
+                    string dataFolder = programFolder + "\\" + args[1];
+                    Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + dataFolder; 
                     ConfigurationManager.RefreshSection("connectionStrings");
                 }
 
@@ -118,7 +118,7 @@ namespace CALMEZO
                         return;
                     }
 
-                    string servername = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location).ToUpper().Replace("\\DOT_NET", "").Replace("\\DEBUG", "");
+                    string programFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location).ToUpper().Replace("\\DOT_NET", "").Replace("\\DEBUG", "");
 
                     // A runMode other than "S" or "R" leaves the connection string as it was
                     // already configured.
@@ -127,17 +127,17 @@ namespace CALMEZO
                         // Same rule as the history path: the four characters after the first digit
                         // name the DATA folder, and a name with no digit throws, which the outer
                         // catch reports.
-                        int cnt = serverName.IndexOfAny(new[] { '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' });
-                        string sy = servername + "\\DATA" + serverName.Substring(cnt, 4) + "\\" + serverName; 
+                        int firstDigit = serverName.IndexOfAny(new[] { '1', '2', '3', '4', '5', '6', '7', '8', '9', '0' });
+                        string dataFolder = programFolder + "\\DATA" + serverName.Substring(firstDigit, 4) + "\\" + serverName; 
 
-                        Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + sy; 
+                        Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + dataFolder; 
                         ConfigurationManager.RefreshSection("connectionStrings");
                     }
                     else if (runMode.ToUpper() == "R")
                     {
-                        string sy = servername + "\\" + serverName;
+                        string dataFolder = programFolder + "\\" + serverName;
 
-                        Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + sy; 
+                        Properties.Settings.Default["ConnectionString"] = "Provider=VFPOLEDB.1;Data Source=" + dataFolder; 
                         ConfigurationManager.RefreshSection("connectionStrings");
                     }
 
