@@ -100,8 +100,8 @@ namespace GarvoVik
 			    else
 			    {mail.Body = body;}        	
 
-			        Attachment Attachmentobj = new Attachment(attachmentFilePath);
-			        mail.Attachments.Add(Attachmentobj);
+			        Attachment attachment = new Attachment(attachmentFilePath);
+			        mail.Attachments.Add(attachment);
 			        smtp.Send(mail);
 			        
 					//for logging purposes
